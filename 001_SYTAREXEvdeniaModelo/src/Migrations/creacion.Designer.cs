@@ -1,0 +1,23 @@
+namespace SYTAREX.Evdenia.Modelo.Migrations {
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class creacion : IMigrationMetadata {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(creacion));
+        
+        string IMigrationMetadata.Id {
+            get { return "201509150235425_creacion"; }
+        }
+        
+        string IMigrationMetadata.Source {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

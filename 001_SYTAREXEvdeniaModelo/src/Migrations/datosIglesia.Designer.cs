@@ -1,0 +1,27 @@
+namespace SYTAREX.Evdenia.Modelo.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class datosIglesia : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(datosIglesia));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201607130006587_datosIglesia"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

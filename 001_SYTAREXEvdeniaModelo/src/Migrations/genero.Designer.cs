@@ -1,0 +1,28 @@
+namespace SYTAREX.Evdenia.Modelo.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class genero : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(genero));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201602121907231_genero"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

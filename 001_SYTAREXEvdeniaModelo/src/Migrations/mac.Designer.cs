@@ -1,0 +1,27 @@
+namespace SYTAREX.Evdenia.Modelo.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class mac : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(mac));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201611210131507_mac"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

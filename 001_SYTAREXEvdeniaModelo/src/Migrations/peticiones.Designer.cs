@@ -1,0 +1,27 @@
+namespace SYTAREX.Evdenia.Modelo.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class peticiones : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(peticiones));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201611220236290_peticiones"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

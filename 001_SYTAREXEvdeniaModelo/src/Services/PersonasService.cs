@@ -82,6 +82,23 @@ namespace SYTAREX.Evdenia.Modelo.Services
             }
         }
 
+        public void Create(Persona entity)
+        {
+            Create(entity, new List<SeguimientosPersona>(), new List<LideresMinisterios>());
+        }
+
+        /// <summary>
+        /// Saves the person as given: the flags are kept, not read again from the form's fields.
+        /// </summary>
+        public void Edit(Persona entity)
+        {
+            using (IUnitOfWork unit = this._uowFactory.Create())
+            {
+                _repository.Update(entity);
+                unit.Save();
+            }
+        }
+
         private void AgregarMinisterios(Persona entity, List<LideresMinisterios> ministerios)
         {
             foreach (var mp in ministerios)

@@ -12,7 +12,9 @@ namespace SYTAREX.Evdenia.Modelo.Util
         [Description("Asistente")]
         Asistente,
         [Description("Lider")]
-        Lider
+        Lider,
+        [Description("Pastor")]
+        Pastor
     }
 
     /// <summary>

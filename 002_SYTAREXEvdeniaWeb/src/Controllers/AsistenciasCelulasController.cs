@@ -5,12 +5,10 @@ using System.Web;
 using System.Web.Mvc;
 using System.Data.Entity;
 using SYTAREX.Evdenia.Modelo.Entities;
-using SYTAREX.Evdenia.Modelo.BOL;
 using SYTAREX.Evdenia.Modelo.DAL;
 using SYTAREX.Evdenia.Modelo.DAL.Contracts;
 using SYTAREX.Evdenia.Web.Util;
 using Kendo.Mvc;
-using Kendo.Mvc.Infrastructure;
 using Kendo.Mvc.UI;
 using Kendo.Mvc.Extensions;
 namespace SYTAREX.Evdenia.Web.Controllers

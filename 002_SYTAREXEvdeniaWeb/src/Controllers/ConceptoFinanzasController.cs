@@ -1,7 +1,6 @@
 using System;
 using System.Web.Mvc;
 using Kendo.Mvc.UI;
-using SYTAREX.Evdenia.Modelo.Entities.ViewModels;
 using SYTAREX.Evdenia.Web.Util;
 
 namespace SYTAREX.Evdenia.Web.Controllers

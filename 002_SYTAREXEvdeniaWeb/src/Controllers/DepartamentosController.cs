@@ -4,8 +4,6 @@ using SYTAREX.Evdenia.Modelo.Entities;
 using SYTAREX.Evdenia.Modelo.Services.Contracts;
 using Kendo.Mvc.UI;
 using SYTAREX.Evdenia.Modelo.Services;
-using SYTAREX.Evdenia.Modelo.Entities.ViewModels;
-using SYTAREX.Evdenia.Web.Util.TextResources;
 using SYTAREX.Evdenia.Web.Util;
 
 namespace SYTAREX.Evdenia.Web.Controllers

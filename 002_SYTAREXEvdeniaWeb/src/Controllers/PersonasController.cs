@@ -261,13 +261,13 @@ namespace SYTAREX.Evdenia.Web.Controllers
                     switch (value)
                     {
                         case "Líderes":
-                            value = PerfilesMiembros.Líder.ToString();
+                            value = PerfilesMiembros.Lider.ToString();
                             break;
                         case "Nuevos":
                             value = PerfilesMiembros.Nuevo.ToString();
                             break;
                         case "Asistentes":
-                            value = PerfilesMiembros.Miembro.ToString();
+                            value = PerfilesMiembros.Asistente.ToString();
                             break;
                         default:
                             break;
@@ -374,7 +374,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
         /// <returns>Lista de líderes</returns>
         public ActionResult GetLideres()
         {
-            var perfil = PerfilesMiembros.Líder.ToString();
+            var perfil = PerfilesMiembros.Lider.ToString();
             return Json(_PersonaService.GetAll().Where(p => p.Perfil == perfil), JsonRequestBehavior.AllowGet);
         }
 
@@ -455,7 +455,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
                 return RedirectToAction("Index");
             }
 
-            var esLider = Perfil == PerfilesMiembros.Líder.ToString();
+            var esLider = Perfil == PerfilesMiembros.Lider.ToString();
 
             Seguimientos = new List<SeguimientosPersona>();
             Ministerios = new List<LideresMinisterios>();

@@ -11,9 +11,6 @@ using SYTAREX.Evdenia.Modelo.DAL.Contracts;
 using SYTAREX.Evdenia.Web.Models;
 using SYTAREX.Evdenia.Web.Util;
 using Microsoft.AspNet.Identity;
-using Microsoft.AspNet.Identity.EntityFramework;
-using Microsoft.AspNet.Identity.Owin;
-using Microsoft.Owin.Security;
 
 namespace SYTAREX.Evdenia.Web.Controllers
 {

@@ -19,10 +19,8 @@ namespace SYTAREX.Evdenia.Web.Controllers
     using SYTAREX.Evdenia.Modelo.DAL.Contracts.IBPS;
     using Kendo.Mvc.UI;
     using Kendo.Mvc.Extensions;
-    using DevExpress.Dashboard.Services.Models;
     using KanbanBoardWithSignalRAngularJSSol.Models;
     using System.Threading.Tasks;
-    using SYTAREX.Evdenia.Web.Util.Startups;
 
     public class ProgramasController : EvdeniaController
     {

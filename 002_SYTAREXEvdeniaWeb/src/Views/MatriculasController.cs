@@ -8,6 +8,7 @@ using System.Web.Mvc;
 
 namespace SYTAREX.Evdenia.Web.Views
 {
+    using SYTAREX.Evdenia.Modelo.DAL;
     using SYTAREX.Evdenia.Modelo.DAL.Contracts;
     using SYTAREX.Evdenia.Modelo.DAL.Contracts.IBPS;
     using SYTAREX.Evdenia.Modelo.DAL.IBPS;

@@ -1,0 +1,8 @@
+using SYTAREX.Evdenia.Modelo.Entities;
+
+namespace SYTAREX.Evdenia.Modelo.DAL.Contracts.IBPS
+{
+    public interface IEstudiantesRepository : IRepository<Estudiante>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using SYTAREX.Evdenia.Modelo.Entities;
+
+namespace SYTAREX.Evdenia.Modelo.Services.Contracts
+{
+    public interface IPaiseService : IEvdeNiaService<Paise>
+    {
+    }
+}

@@ -1,0 +1,1 @@
+<%@ Application Inherits="SYTAREX.Evdenia.Web.MvcApplication" Language="C#" %>

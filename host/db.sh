@@ -4,7 +4,7 @@
 set -e
 DB=${1:-evdenia}
 HERE=$(cd "$(dirname "$0")/.." && pwd)
-pg_ctlcluster 15 main start 2>/dev/null || true
+pg_ctlcluster 15 main start > /dev/null 2>&1 || true
 for i in $(seq 30); do pg_isready -h 127.0.0.1 -q && break; sleep 1; done
 psql_su() { su postgres -c "psql -v ON_ERROR_STOP=1 -qAt $*"; }
 [ "$(psql_su "-c \"SELECT 1 FROM pg_roles WHERE rolname='evdenia'\"")" = 1 ] || psql_su "-c \"CREATE ROLE evdenia LOGIN PASSWORD 'evdenia'\""

@@ -17,5 +17,5 @@ sleep 1
 export MONO_IOMAP=all
 nohup fastcgi-mono-server4 /applications=/:"$WEB" /socket=tcp:127.0.0.1:$FASTCGI_PORT > "$RUN/mono.log" 2>&1 &
 nohup nginx -c "$RUN/nginx.conf" > "$RUN/nginx.out" 2>&1 &
-for i in $(seq 60); do curl -s -o /dev/null "http://127.0.0.1:$PORT/Account/Login" && break; sleep 1; done
+for i in $(seq 90); do curl -sf -o /dev/null "http://127.0.0.1:$PORT/Account/Login" && break; sleep 1; done
 echo "Evdenia: http://127.0.0.1:$PORT/ (logs in $RUN)"

@@ -12,7 +12,6 @@ namespace SYTAREX.Evdenia.Modelo.Services
     public class SeguimientosPersonasService : ISeguimientosPersonasService, IEvdeNiaService<SeguimientosPersona>
     {
         private SYTAREX.Evdenia.Modelo.DAL.Contracts.Miembros.ISeguimientosPersonaRepository repository;
-        private SYTAREX.Evdenia.Modelo.Services.Contracts.IPersonasService personaService;
         private SYTAREX.Evdenia.Modelo.DAL.Contracts.Miembros.IPersonaRepository personaRepository;
         private readonly IUnitOfWorkFactory _uowFactory;
         public SeguimientosPersonasService()
@@ -21,7 +20,6 @@ namespace SYTAREX.Evdenia.Modelo.Services
             this.repository = new SeguimientosPersonaRepository(db);
             this._uowFactory = new EntityFrameworkUnitOfWorkFactory(db);
             this.personaRepository = new PersonaRepository(db);
-            this.personaService = new PersonasService(_uowFactory, personaRepository);
         }
 
         public IQueryable<SeguimientosPersona> GetAll()
@@ -37,7 +35,7 @@ namespace SYTAREX.Evdenia.Modelo.Services
                 ValidarSeguimientoPersona(entity);
                 var persona = personaRepository.GetByKey(entity.PersonaId);
                 persona.EnSeguimiento = true;
-                personaService.ValidarPersona(persona);
+                new PersonasService().ValidarPersona(persona);
                 personaRepository.Update(persona);
                 repository.Add(entity);
                 unit.Save();

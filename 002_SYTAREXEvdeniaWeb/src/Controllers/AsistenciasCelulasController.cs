@@ -67,6 +67,18 @@ namespace SYTAREX.Evdenia.Web.Controllers
 			itemsPersona.AddRange(PersonaRepository.GetAll().ToList().Select((x) => new SelectListItem { Text = x.PersonaId.ToString(), Value = x.PersonaId.ToString(), Selected = PersonaPersonaId == x.PersonaId }));
 			ViewBag.Personas = itemsPersona;
 			ViewBag.SelectedPersona = itemsPersona.Where(x => x.Selected).Select(x => x.Text).FirstOrDefault();
+			if(!string.IsNullOrEmpty(sortBy))
+            {
+                bool ascending = !sortDesc.HasValue || !sortDesc.Value;
+                if(sortBy == "AsistenciasCelulaId") entities = OrderBy(entities, x => x.AsistenciasCelulaId, ascending);
+                if(sortBy == "CelulaId") entities = OrderBy(entities, x => x.CelulaId, ascending);
+                if(sortBy == "Fecha") entities = OrderBy(entities, x => x.Fecha, ascending);
+                if(sortBy == "Tema") entities = OrderBy(entities, x => x.Tema, ascending);
+                if(sortBy == "ExpositorId") entities = OrderBy(entities, x => x.ExpositorId, ascending);
+                ViewBag.SortBy = sortBy;
+                if(sortDesc.HasValue && sortDesc.Value) ViewBag.SortDesc = sortDesc.Value;
+            }
+
 			int pageCount = (entities.Count() + (int)pageSize - 1) / (int)pageSize;
 			if(page > 1) entities = entities.Skip(((int)page -1) * (int)pageSize);
 			entities = entities.Take((int)pageSize);
@@ -104,18 +116,6 @@ namespace SYTAREX.Evdenia.Web.Controllers
                 }
                 pagingData.Add(new Tuple<string, bool, int>("Next", currentPage < pageCount, currentPage + 1));
                 ViewBag.PaginationData = pagingData;
-            }
-
-			if(!string.IsNullOrEmpty(sortBy))
-            {
-                bool ascending = !sortDesc.HasValue || !sortDesc.Value;
-                if(sortBy == "AsistenciasCelulaId") entities = OrderBy(entities, x => x.AsistenciasCelulaId, ascending);
-                if(sortBy == "CelulaId") entities = OrderBy(entities, x => x.CelulaId, ascending);
-                if(sortBy == "Fecha") entities = OrderBy(entities, x => x.Fecha, ascending);
-                if(sortBy == "Tema") entities = OrderBy(entities, x => x.Tema, ascending);
-                if(sortBy == "ExpositorId") entities = OrderBy(entities, x => x.ExpositorId, ascending);
-                ViewBag.SortBy = sortBy;
-                if(sortDesc.HasValue && sortDesc.Value) ViewBag.SortDesc = sortDesc.Value;
             }
 
 			ViewBag.Entities = entities.ToList();
@@ -161,7 +161,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
                     action = RedirectToAction("Index");
                 }
             } else {
-                 return View();
+                 return Create();
             }
 
             return action;
@@ -219,7 +219,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
                     action = RedirectToAction("Index");
                 }
             } else {
-                return View();
+                return Edit(entity.AsistenciasCelulaId);
             }
             
             return action;

@@ -87,6 +87,22 @@ namespace SYTAREX.Evdenia.Web.Controllers
             ViewBag.Personas = queryPersona;
             ViewBag.SelectedPersona = queryPersona.Where(x => x.Selected).Select(x => x.Text).FirstOrDefault();
 
+            if (!String.IsNullOrEmpty(sortBy))
+            {
+                bool asc = !sortDesc.HasValue || !sortDesc.Value;
+                if (sortBy == "DetallesAsistenciasCelulaId")
+                    query = OrderBy(query, x => x.DetallesAsistenciasCelulaId, asc);
+                if (sortBy == "PersonaId")
+                    query = OrderBy(query, x => x.PersonaId, asc);
+                if (sortBy == "PrimeraVez")
+                    query = OrderBy(query, x => x.PrimeraVez, asc);
+                if (sortBy == "AsistenciasCelulaId")
+                    query = OrderBy(query, x => x.AsistenciasCelulaId, asc);
+                ViewBag.SortBy = sortBy; // to know it is sorted
+                if (sortDesc.HasValue && sortDesc.Value)
+                    ViewBag.SortDesc = sortDesc.Value; // to know the order
+            }
+
             int count = query.Count(), 
                 totalPages = ((count + pageSize - 1) / pageSize).Value;
 
@@ -157,21 +173,6 @@ namespace SYTAREX.Evdenia.Web.Controllers
                 ViewBag.PaginationData = pagination;
             }
 
-            if (!String.IsNullOrEmpty(sortBy))
-            {
-                bool asc = !sortDesc.HasValue || !sortDesc.Value;
-                if (sortBy == "DetallesAsistenciasCelulaId")
-                    query = OrderBy(query, x => x.DetallesAsistenciasCelulaId, asc);
-                if (sortBy == "PersonaId")
-                    query = OrderBy(query, x => x.PersonaId, asc);
-                if (sortBy == "PrimeraVez")
-                    query = OrderBy(query, x => x.PrimeraVez, asc);
-                if (sortBy == "AsistenciasCelulaId")
-                    query = OrderBy(query, x => x.AsistenciasCelulaId, asc);
-                ViewBag.SortBy = sortBy; // to know it is sorted
-                if (sortDesc.HasValue && sortDesc.Value)
-                    ViewBag.SortDesc = sortDesc.Value; // to know the order
-            }
             ViewBag.Entities = query.ToList();
 
             return View();
@@ -211,7 +212,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
                    return RedirectToAction("Index");
                 }
             }
-            else return View();
+            else return Create();
         }
 
         public ViewResult Details(int DetallesAsistenciasCelulaId)
@@ -258,7 +259,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
                    return RedirectToAction("Index");
                 }
             }
-            else return View();
+            else return Edit(entity.DetallesAsistenciasCelulaId);
         }
 
         public ActionResult Delete(int DetallesAsistenciasCelulaId)

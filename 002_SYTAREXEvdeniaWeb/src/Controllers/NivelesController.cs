@@ -71,6 +71,32 @@ namespace SYTAREX.Evdenia.Web.Controllers
 
 
 
+            if (!string.IsNullOrEmpty(sortBy))
+            {
+                var sortAsc = !(sortDesc.HasValue && sortDesc.Value);
+                if (sortBy == "NivelId")
+                {
+                    result = OrderBy(result, x => x.NivelId, sortAsc);
+                }
+
+                if (sortBy == "Nombre")
+                {
+                    result = OrderBy(result, x => x.Nombre, sortAsc);
+                }
+
+                if (sortBy == "ProgramaId")
+                {
+                    result = OrderBy(result, x => x.ProgramaId, sortAsc);
+                }
+
+
+                ViewBag.SortBy = sortBy;
+                if (sortDesc.HasValue && sortDesc.Value)
+                {
+                    ViewBag.SortDesc = sortDesc.Value;
+                }
+            }
+
             int count = result.Count();
             var totalPages = ((count + pageSize - 1) / pageSize).Value;
 
@@ -142,33 +168,6 @@ namespace SYTAREX.Evdenia.Web.Controllers
                 ViewBag.PaginationData = pages;
             }
 
-            if (!string.IsNullOrEmpty(sortBy))
-            {
-                var sortAsc = !(sortDesc.HasValue && sortDesc.Value);
-                if (sortBy == "NivelId")
-                {
-                    result = OrderBy(result, x => x.NivelId, sortAsc);
-                }
-
-                if (sortBy == "Nombre")
-                {
-                    result = OrderBy(result, x => x.Nombre, sortAsc);
-                }
-
-                if (sortBy == "ProgramaId")
-                {
-                    result = OrderBy(result, x => x.ProgramaId, sortAsc);
-                }
-
-
-                ViewBag.SortBy = sortBy;
-                if (sortDesc.HasValue && sortDesc.Value)
-                {
-                    ViewBag.SortDesc = sortDesc.Value;
-                }
-            }
-
-
             ViewBag.Entities = result.ToList();
             return View();
         }
@@ -222,7 +221,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
 
             }
 
-            return View();
+            return Create();
         }
 
         public ViewResult Details(int NivelId)
@@ -276,7 +275,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
 
             }
 
-            return View();
+            return Edit(entity.NivelId);
         }
 
         public ActionResult Delete(int NivelId)

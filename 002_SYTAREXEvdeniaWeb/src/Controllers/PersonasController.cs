@@ -130,22 +130,26 @@ namespace SYTAREX.Evdenia.Web.Controllers
 
         public ViewResult AgregarSeguimientos()
         {
+            ViewBag.SeguimientoId = new SelectList(seguimientoRepository.GetAll(), "SeguimientoId", "Nombre");
             return View();
         }
 
         public ViewResult AgregarMinisterio()
         {
+            ViewBag.MinisterioId = new SelectList(ministeriosRepository.GetAll(), "MinisterioId", "Nombre");
             return View();
         }
 
         public ViewResult EditarMinisterio(Guid ministerioPersonaId)
         {
             var ministerio = Ministerios.First(p => p.TempId == ministerioPersonaId);
+            ViewBag.MinisterioId = new SelectList(ministeriosRepository.GetAll(), "MinisterioId", "Nombre", ministerio.MinisterioId);
             return View(ministerio);
         }
         public ViewResult EditarSeguimiento(Guid seguimientoPersonaId)
         {
             var seguimiento = Seguimientos.First(p => p.TempId == seguimientoPersonaId);
+            ViewBag.SeguimientoId = new SelectList(seguimientoRepository.GetAll(), "SeguimientoId", "Nombre", seguimiento.SeguimientoId);
             return View(seguimiento);
         }
 

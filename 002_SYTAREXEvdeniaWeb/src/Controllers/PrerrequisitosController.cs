@@ -45,7 +45,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
         //
         // GET: /Prerrequisitos/
         
-        public ViewResult Index(int? page, int? pageSize, string sortBy, bool? sortDesc, int? Materia_MateriaPrerrequisitoIdMateriaId)
+        public ViewResult Index(int? page, int? pageSize, string sortBy, bool? sortDesc, int? Materia_MateriaPrerrequisitoIdMateriaId, int? Materia_MateriaIdMateriaId)
         {
             // initialize the parameters
             if (!page.HasValue) page = 1;
@@ -75,25 +75,36 @@ namespace SYTAREX.Evdenia.Web.Controllers
             ViewBag.SelectedMateria_MateriaPrerrequisitoId = itemsMateria_MateriaPrerrequisitoId.Where(x=>x.Selected).Select(x=>x.Text).FirstOrDefault();
             
             // apply MateriaId
-            if (Materia_MateriaPrerrequisitoIdMateriaId.HasValue)
+            if (Materia_MateriaIdMateriaId.HasValue)
             {
-                allEntities = allEntities.Where(x => x.MateriaId == Materia_MateriaPrerrequisitoIdMateriaId);
-                ViewBag.Materia_MateriaIdMateriaId = Materia_MateriaPrerrequisitoIdMateriaId;
+                allEntities = allEntities.Where(x => x.MateriaId == Materia_MateriaIdMateriaId);
+                ViewBag.Materia_MateriaIdMateriaId = Materia_MateriaIdMateriaId;
             }
                     
             //
             // Dropdown: Materia_MateriaIdId
             var itemsMateria_MateriaIdId = new List<SelectListItem>();
-            itemsMateria_MateriaIdId.Add(new SelectListItem { Text = null, Value = null, Selected = !Materia_MateriaPrerrequisitoIdMateriaId.HasValue});
+            itemsMateria_MateriaIdId.Add(new SelectListItem { Text = null, Value = null, Selected = !Materia_MateriaIdMateriaId.HasValue});
             itemsMateria_MateriaIdId.AddRange(Materia_MateriaIdRepository
                 .GetAll().ToList()                .Select(x=> new SelectListItem 
                 {
                     Text = x.MateriaId.ToString(), 
                     Value = x.MateriaId.ToString(), 
-                    Selected = Materia_MateriaPrerrequisitoIdMateriaId.HasValue? Materia_MateriaPrerrequisitoIdMateriaId == x.MateriaId : false
+                    Selected = Materia_MateriaIdMateriaId.HasValue? Materia_MateriaIdMateriaId == x.MateriaId : false
                 }));
             ViewBag.Materia_MateriaIds = itemsMateria_MateriaIdId;
             ViewBag.SelectedMateria_MateriaId = itemsMateria_MateriaIdId.Where(x=>x.Selected).Select(x=>x.Text).FirstOrDefault();
+            // Sorting data
+            if (!string.IsNullOrEmpty(sortBy))
+            {
+                bool ascending = !sortDesc.HasValue ? true : !sortDesc.Value;
+                if (sortBy == "PrerrequisitoId") allEntities = OrderBy(allEntities, x => x.PrerrequisitoId, ascending);
+                if (sortBy == "MateriaId") allEntities = OrderBy(allEntities, x => x.MateriaId, ascending);
+                if (sortBy == "MateriaPrerrequisitoId") allEntities = OrderBy(allEntities, x => x.MateriaPrerrequisitoId, ascending);
+                ViewBag.SortBy = sortBy;
+                if (sortDesc.HasValue && sortDesc.Value) ViewBag.SortDesc = sortDesc.Value;
+            }
+
             var totalCount = allEntities.Count();
             var totalPages = (int)((totalCount + pageSize - 1) / pageSize);
             
@@ -135,17 +146,6 @@ namespace SYTAREX.Evdenia.Web.Controllers
                 }
                 paginationData.Add(new Tuple<string, bool, int>("Next", currentPage < totalPages, currentPage + 1));
                 ViewBag.PaginationData = paginationData;
-            }
-
-            // Sorting data
-            if (!string.IsNullOrEmpty(sortBy))
-            {
-                bool ascending = !sortDesc.HasValue ? true : !sortDesc.Value;
-                if (sortBy == "PrerrequisitoId") allEntities = OrderBy(allEntities, x => x.PrerrequisitoId, ascending);
-                if (sortBy == "MateriaId") allEntities = OrderBy(allEntities, x => x.MateriaId, ascending);
-                if (sortBy == "MateriaPrerrequisitoId") allEntities = OrderBy(allEntities, x => x.MateriaPrerrequisitoId, ascending);
-                ViewBag.SortBy = sortBy;
-                if (sortDesc.HasValue && sortDesc.Value) ViewBag.SortDesc = sortDesc.Value;
             }
 
             ViewBag.Entities = allEntities.ToList();

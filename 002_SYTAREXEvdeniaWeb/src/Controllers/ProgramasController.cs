@@ -122,9 +122,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
             }
             else
             {
-                // The view is returned without the posted entity, so the values the user entered
-                // are not passed back as the model.
-                return View();
+                return View(entity);
             }
         }
 
@@ -250,7 +248,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
             }
             else
             {
-                return View();
+                return View(entity);
             }
         }
 

@@ -73,6 +73,33 @@ namespace SYTAREX.Evdenia.Web.Controllers
                 ViewBag.Personas = Personas;
                 ViewBag.SelectedPersona = Personas.Where(x => x.Selected).Select(x => x.Text).FirstOrDefault();
       
+            if(!string.IsNullOrEmpty(sortBy))
+            {
+                // An absent sortDesc means ascending. Only an explicit true sorts descending.
+                bool ascending = !sortDesc.HasValue || !sortDesc.Value;
+                    // An unknown sortBy leaves the order unchanged, but it is still echoed back
+                    // through ViewBag.SortBy.
+                    if(sortBy == "ResponsablesCelulaId")
+            {
+                entities = OrderBy(entities,x => x.ResponsablesCelulaId,ascending);
+            }
+                    if(sortBy == "PersonaId")
+            {
+                entities = OrderBy(entities,x => x.PersonaId,ascending);
+            }
+                    if(sortBy == "Encargado")
+            {
+                entities = OrderBy(entities,x => x.Encargado,ascending);
+            }
+
+                ViewBag.SortBy = sortBy;
+
+                if(sortDesc.HasValue && sortDesc.Value)
+                {
+                        ViewBag.SortDesc = sortDesc.Value;
+                }
+            }
+
             // Ceiling division over the filtered count: 23 rows with pageSize 10 give (23 + 9) /
             // 10 = 3 pages, and 0 rows give 0 pages. It counts before Skip and Take are applied,
             // so the total reflects every matching row.
@@ -141,33 +168,6 @@ namespace SYTAREX.Evdenia.Web.Controllers
                 ViewBag.PaginationData = paginateList;
             }
      
-            if(!string.IsNullOrEmpty(sortBy))
-            {
-                // An absent sortDesc means ascending. Only an explicit true sorts descending.
-                bool ascending = !sortDesc.HasValue || !sortDesc.Value;
-                    // An unknown sortBy leaves the order unchanged, but it is still echoed back
-                    // through ViewBag.SortBy.
-                    if(sortBy == "ResponsablesCelulaId")
-            {
-                entities = OrderBy(entities,x => x.ResponsablesCelulaId,ascending);
-            }
-                    if(sortBy == "PersonaId")
-            {
-                entities = OrderBy(entities,x => x.PersonaId,ascending);
-            }
-                    if(sortBy == "Encargado")
-            {
-                entities = OrderBy(entities,x => x.Encargado,ascending);
-            }
-
-                ViewBag.SortBy = sortBy;
-
-                if(sortDesc.HasValue && sortDesc.Value)
-                {
-                        ViewBag.SortDesc = sortDesc.Value;
-                }
-            }
-
             ViewBag.Entities = entities.ToList();
             return View();
         }
@@ -202,9 +202,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
                     return RedirectToAction("Index");
                 }
             }
-            // When validation fails, the view is returned without the Persona list that the GET
-            // action builds.
-            return View();
+            return Create();
         }
 
         public ViewResult Details(int ResponsablesCelulaId)
@@ -244,6 +242,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
                     var entityToUpdate = repository.GetAll().Single(x => x.ResponsablesCelulaId == entity.ResponsablesCelulaId);
                     entityToUpdate.ResponsablesCelulaId     = entity.ResponsablesCelulaId;
                     entityToUpdate.PersonaId     = entity.PersonaId;
+                    entityToUpdate.CelulaId     = entity.CelulaId;
                     entityToUpdate.Encargado     = entity.Encargado;
 
                     uow.Save();
@@ -251,7 +250,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
                     return RedirectToAction("Index");
                 }
             }
-            return View();
+            return Edit(entity.ResponsablesCelulaId);
         }
 
         public ActionResult Delete(int ResponsablesCelulaId)

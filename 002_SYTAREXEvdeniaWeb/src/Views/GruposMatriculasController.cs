@@ -56,10 +56,13 @@ namespace SYTAREX.Evdenia.Web.Views
 
         public async Task<ActionResult> Horario(int estudianteId, int periodoId, int programaId)
         {
-            HorariosId = null;
-            HorariosList = null;
             ViewBag.inline = await nivelRepository.GetAll("Materias.Grupos").Where(p=>p.ProgramaId == programaId && p.Materias.Count>0).ToListAsync();
             Matricula matricula = matriculaRepository.GetAll().Where(m => m.ProgramaId == programaId && m.EstudianteId == estudianteId).FirstOrDefault();
+            // The schedule starts with the groups saved for this period, read untracked so they
+            // carry no navigation cycles into the session.
+            var guardados = repository.GetAll().AsNoTracking().Where(g => g.MatriculaId == matricula.MatriculaId && g.Grupo.PeriodoId == periodoId).Select(g => g.Grupo).ToList();
+            HorariosId = guardados.Select(g => g.GrupoId).ToList();
+            HorariosList = guardados.Select(g => new GrupoViewModel { Grupo = g, Start = g.StartDate.AddHours(-5), End = g.EndDate.AddHours(-5) }).ToList();
             return View(new MatriculaViewModel { EstudianteId = estudianteId, MatriculaId = matricula.MatriculaId, PeriodoId = periodoId });
         }
 

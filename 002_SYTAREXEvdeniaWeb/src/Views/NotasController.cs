@@ -151,7 +151,7 @@ namespace SYTAREX.Evdenia.Web.Views
                 return RedirectToAction("Index");
             }
             ViewBag.GruposMatriculaId = new SelectList(db.GruposMatriculas, "MateriasMatriculaId", "MateriasMatriculaId", nota.GruposMatriculaId);
-            return View(nota);
+            return View("Create", nota);
         }
 
         // GET: /Nota/Delete/5

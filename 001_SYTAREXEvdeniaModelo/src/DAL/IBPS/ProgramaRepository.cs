@@ -38,7 +38,7 @@ namespace SYTAREX.Evdenia.Modelo.DAL.IBPS
         {
             var programa = await base.GetByKeyAsync(id);
 
-            return (programa.IglesiaId == SessionManager.IglesiaId) ? programa : null;
+            return (programa?.IglesiaId == SessionManager.IglesiaId) ? programa : null;
         }
 
         /// <summary>

@@ -1,0 +1,72 @@
+using Npgsql;
+using SYTAREX.Evdenia.Modelo.Entities;
+using System;
+using System.Configuration;
+using System.IO;
+using System.Linq;
+using System.Security.Principal;
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+using System.Web.SessionState;
+using Xunit;
+
+namespace SYTAREX.Evdenia.Tests
+{
+    /// <summary>
+    /// Creates the schema and seed anew on the tests' PostgreSQL database, once for all tests.
+    /// </summary>
+    public class DatabaseFixture
+    {
+        public const string User = "admin";
+
+        public DatabaseFixture()
+        {
+            var root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(root, "001_SYTAREXEvdeniaModelo")))
+                root = Path.GetDirectoryName(root);
+            var database = Path.Combine(root, "001_SYTAREXEvdeniaModelo", "Database");
+            using (var connection = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["EvdeniaEntities"].ConnectionString))
+            {
+                connection.Open();
+                foreach (var sql in new[] { "DROP SCHEMA IF EXISTS dbo CASCADE", File.ReadAllText(Path.Combine(database, "schema.sql")), File.ReadAllText(Path.Combine(database, "seed.sql")) })
+                    using (var command = new NpgsqlCommand(sql, connection))
+                        command.ExecuteNonQuery();
+            }
+            using (var db = new EvdeNiaDlloEntities())
+                IglesiaId = db.UsuariosIglesias.First(u => u.UsuarioId == User).IglesiaId;
+        }
+
+        /// <summary>The seeded church of the signed-in user.</summary>
+        public int IglesiaId { get; private set; }
+
+        /// <summary>
+        /// A request of the signed-in user, with its session, as HttpContext.Current.
+        /// </summary>
+        public HttpContext SignIn()
+        {
+            var context = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(new StringWriter()));
+            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("test", new SessionStateItemCollection(),
+                new HttpStaticObjectsCollection(), 60, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            context.User = new GenericPrincipal(new GenericIdentity(User, "Forms"), new string[0]);
+            HttpContext.Current = context;
+            return context;
+        }
+
+        /// <summary>
+        /// The controller on a request of the signed-in user, as MVC would run it.
+        /// </summary>
+        public T Controller<T>(T controller) where T : Controller
+        {
+            var context = new HttpContextWrapper(HttpContext.Current ?? SignIn());
+            controller.ControllerContext = new ControllerContext(context, new RouteData(), controller);
+            controller.Url = new UrlHelper(new RequestContext(context, new RouteData()), RouteTable.Routes);
+            return controller;
+        }
+    }
+
+    [CollectionDefinition("Database")]
+    public class DatabaseCollection : ICollectionFixture<DatabaseFixture>
+    {
+    }
+}

@@ -12,21 +12,30 @@ namespace SYTAREX.Evdenia.Tests
     public class CelulasTests
     {
         private readonly DatabaseFixture db;
-        private readonly int persona;
+        private readonly int persona, municipio;
 
         public CelulasTests(DatabaseFixture db)
         {
             this.db = db;
             db.SignIn();
+            var nombre = Guid.NewGuid().ToString("N").Substring(0, 20);
             using (var ctx = new EvdeNiaDlloEntities())
-                persona = ctx.Personas.Min(p => p.PersonaId);
+            {
+                var m = new Municipio { Nombre = nombre, Departamento = new Departamento { Nombre = nombre, Paise = new Paise { Nombre = nombre } } };
+                var p = new Persona { Nombre = nombre, Apellidos = nombre, FechaNacimiento = new DateTime(1990, 1, 1), FechaRegistro = DateTime.Today, IglesiaId = db.IglesiaId };
+                ctx.Municipios.Add(m);
+                ctx.Personas.Add(p);
+                ctx.SaveChanges();
+                persona = p.PersonaId;
+                municipio = m.MunicipioId;
+            }
         }
 
         private int NuevaCelula()
         {
             using (var ctx = new EvdeNiaDlloEntities())
             {
-                var celula = new Celula { IglesiaId = db.IglesiaId, MunicipioId = ctx.Municipios.Min(m => m.MunicipioId), Nombre = Guid.NewGuid().ToString("N").Substring(0, 20) };
+                var celula = new Celula { IglesiaId = db.IglesiaId, MunicipioId = municipio, Nombre = Guid.NewGuid().ToString("N").Substring(0, 20) };
                 ctx.Celulas.Add(celula);
                 ctx.SaveChanges();
                 return celula.CelulaId;

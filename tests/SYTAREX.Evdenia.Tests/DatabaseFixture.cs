@@ -45,6 +45,10 @@ namespace SYTAREX.Evdenia.Tests
         /// </summary>
         public HttpContext SignIn()
         {
+            // With a current request, Mono reads the configuration as a web application's: the
+            // tests' folder stands as its root, with App.config copied there as web.config.
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
             var context = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(new StringWriter()));
             SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("test", new SessionStateItemCollection(),
                 new HttpStaticObjectsCollection(), 60, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));

@@ -96,6 +96,7 @@ namespace SYTAREX.Evdenia.Tests
             c.AgregarSeguimiento(new SeguimientosPersona { SeguimientoId = tipo.SeguimientoId, EncargadoId = lider.PersonaId, Estado = "Pendiente" });
             var nuevo = Nueva("Nuevo", null);
             nuevo.EnSeguimientoStr = "on";
+            nuevo.PersonaInvitaId = lider.PersonaId;
             Assert.IsType<RedirectToRouteResult>(c.Create(nuevo));
             c = db.Controller(new PersonasController());
             c.Create("Asistente");
@@ -129,7 +130,7 @@ namespace SYTAREX.Evdenia.Tests
                 Assert.False(context.LideresMinisterios.Any(m => m.PersonaId == lider.PersonaId));
             }
 
-            // Delete: the assistant goes; the leader, still in charge of a follow-up, stays with the error as message.
+            // Delete: the assistant goes; the leader, who invited the new member, stays with the error as message.
             Assert.IsType<RedirectToRouteResult>(db.Controller(new PersonasController()).DeleteConfirmed(asistente.PersonaId));
             Assert.Null(Guardada(asistente.Nombre));
             c = db.Controller(new PersonasController());

@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 using System.Web.Http;
 using System.Web.Http.Results;
 using Xunit;
+using Task = System.Threading.Tasks.Task;
 
 namespace SYTAREX.Evdenia.Tests
 {
@@ -143,10 +144,10 @@ namespace SYTAREX.Evdenia.Tests
 
             db.Controller(new PrerrequisitosController()).Edit(new Prerrequisito { PrerrequisitoId = prerrequisito.PrerrequisitoId, MateriaId = materias[1], MateriaPrerrequisitoId = materias[2] });
             using (var ctx = new EvdeNiaDlloEntities())
-                Assert.Equal(materias[2], ctx.Prerrequisitos.Find(prerrequisito.PrerrequisitoId).MateriaPrerrequisitoId);
+                Assert.Equal(materias[2], ctx.Set<Prerrequisito>().Find(prerrequisito.PrerrequisitoId).MateriaPrerrequisitoId);
             db.Controller(new PrerrequisitosController()).DeleteConfirmed(prerrequisito.PrerrequisitoId);
             using (var ctx = new EvdeNiaDlloEntities())
-                Assert.Null(ctx.Prerrequisitos.Find(prerrequisito.PrerrequisitoId));
+                Assert.Null(ctx.Set<Prerrequisito>().Find(prerrequisito.PrerrequisitoId));
         }
 
         [Fact]

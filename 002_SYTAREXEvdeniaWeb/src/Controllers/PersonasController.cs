@@ -602,7 +602,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
             }
             catch (Exception ex)
             {
-                MostrarMensaje(ex.Message, TipoMensaje.Error);
+                MostrarMensaje(ex);
                 return RedirectToAction("Delete", new { PersonaId = PersonaId });
             }
         }

@@ -36,7 +36,7 @@ namespace SYTAREX.Evdenia.Web.Views
         
         public async Task<ActionResult> Index()
         {
-            var seguimientosPersonas = await GetPendientes().ToListAsync();
+            var seguimientosPersonas = GetPendientes().ToList();
             return View(seguimientosPersonas);
         }
 

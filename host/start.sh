@@ -14,7 +14,8 @@ sed -e "s|@PORT@|$PORT|g; s|@FASTCGI_PORT@|$FASTCGI_PORT|g; s|@WEB@|$WEB|g; s|@R
 [ -f "$RUN/nginx.pid" ] && kill "$(cat "$RUN/nginx.pid")" 2>/dev/null || true
 pkill -f "fastcgi-mono-server4.*tcp:127.0.0.1:$FASTCGI_PORT" 2>/dev/null || true
 sleep 1
-export MONO_IOMAP=all
+export MONO_IOMAP=all TMPDIR=$RUN/tmp
+mkdir -p "$RUN/tmp"
 nohup fastcgi-mono-server4 /applications=/:"$WEB" /socket=tcp:127.0.0.1:$FASTCGI_PORT > "$RUN/mono.log" 2>&1 &
 nohup nginx -c "$RUN/nginx.conf" > "$RUN/nginx.out" 2>&1 &
 for i in $(seq 90); do curl -sf -o /dev/null "http://127.0.0.1:$PORT/Account/Login" && break; sleep 1; done

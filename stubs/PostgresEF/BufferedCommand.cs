@@ -34,8 +34,8 @@ namespace Stubs.PostgresEF
         protected override DbParameter CreateDbParameter() { return inner.CreateParameter(); }
         public override int ExecuteNonQuery() { return inner.ExecuteNonQuery(); }
         public override object ExecuteScalar() { return inner.ExecuteScalar(); }
-        public override Task<int> ExecuteNonQueryAsync(CancellationToken ct) { return inner.ExecuteNonQueryAsync(ct); }
-        public override Task<object> ExecuteScalarAsync(CancellationToken ct) { return inner.ExecuteScalarAsync(ct); }
+        public override Task<int> ExecuteNonQueryAsync(CancellationToken ct) { return Task.FromResult(ExecuteNonQuery()); }
+        public override Task<object> ExecuteScalarAsync(CancellationToken ct) { return Task.FromResult(ExecuteScalar()); }
         public object Clone() { return new BufferedCommand(inner.Clone()); }
 
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
@@ -52,18 +52,10 @@ namespace Stubs.PostgresEF
             return result;
         }
 
-        protected override async Task<DbDataReader> ExecuteDbDataReaderAsync(CommandBehavior behavior, CancellationToken ct)
+        // The async forms complete at once (see SynchronousOpenInterceptor).
+        protected override Task<DbDataReader> ExecuteDbDataReaderAsync(CommandBehavior behavior, CancellationToken ct)
         {
-            var conn = inner.Connection;
-            var result = new BufferedReader();
-            using (var r = await inner.ExecuteReaderAsync(behavior & ~CommandBehavior.CloseConnection, ct).ConfigureAwait(false))
-            {
-                do result.Add(r); while (await r.NextResultAsync(ct).ConfigureAwait(false));
-                r.Close();
-                result.RecordsAffectedValue = r.RecordsAffected;
-            }
-            if ((behavior & CommandBehavior.CloseConnection) != 0) result.OnClose = conn.Close;
-            return result;
+            return Task.FromResult(ExecuteDbDataReader(behavior));
         }
 
         protected override void Dispose(bool disposing)

@@ -2,6 +2,7 @@
 using System;
 using System.Data.Common;
 using System.Data.Entity.Core.Common;
+using System.Data.Entity.Infrastructure.Interception;
 using System.Data.Entity.Core.Common.CommandTrees;
 using System.Data.Entity.Core.Metadata.Edm;
 using System.Linq;
@@ -15,6 +16,11 @@ namespace Stubs.PostgresEF
     public sealed class PostgresProviderServices : DbProviderServices
     {
         public static readonly PostgresProviderServices Instance = new PostgresProviderServices();
+
+        static PostgresProviderServices()
+        {
+            DbInterception.Add(new SynchronousOpenInterceptor());
+        }
         static readonly PostgresProviderManifest Manifest = new PostgresProviderManifest();
 
         protected override string GetDbProviderManifestToken(DbConnection connection) { return "15"; }

@@ -60,7 +60,8 @@ namespace SYTAREX.Evdenia.Tests
         [Fact]
         public void Paises_AreCreatedListedSortedEditedAndDeleted()
         {
-            var prefix = "ZZZZ" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            // "~" sorts after the names of the other tests' rows.
+            var prefix = "~~~~" + Guid.NewGuid().ToString("N").Substring(0, 8);
             var controller = db.Controller(new PaisesController());
             Assert.IsType<RedirectToRouteResult>(controller.Create(Post<Paise>(controller, new { Nombre = prefix + " A" })));
             controller = db.Controller(new PaisesController());

@@ -36,7 +36,7 @@ namespace SYTAREX.Evdenia.Web.Views
         
         public async Task<ActionResult> Index()
         {
-            var seguimientosPersonas = GetPendientes().ToList();
+            var seguimientosPersonas = await GetPendientes().ToListAsync();
             return View(seguimientosPersonas);
         }
 

@@ -122,7 +122,9 @@ namespace SYTAREX.Evdenia.Web.Controllers
             }
             else
             {
-                return View(entity);
+                // The view is returned without the posted entity, so the values the user entered
+                // are not passed back as the model.
+                return View();
             }
         }
 

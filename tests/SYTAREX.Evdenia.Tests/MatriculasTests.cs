@@ -73,6 +73,11 @@ namespace SYTAREX.Evdenia.Tests
             await Matricular(d, 1, "PendientePago");
             using (var ctx = new EvdeNiaDlloEntities())
                 Assert.Equal(d.Estudiantes, ctx.Matriculas.Where(m => m.ProgramaId == d.ProgramaId).Select(m => m.EstudianteId).OrderBy(e => e).ToArray());
+            // The enrolments' grid (MatriculaRepository.GetByProgramaId with its includes).
+            var grid = ((ContentResult)db.Controller(new MatriculasController()).GetMatriculas(new Kendo.Mvc.UI.DataSourceRequest(), d.ProgramaId)).Content;
+            Assert.Contains("\"Total\":2", grid);
+            Assert.Contains("\"Apellidos\":\"Prueba\"", grid);
+            Assert.Contains("\"PeriodoId\":" + d.PeriodoAbiertoId, grid);
         }
 
         [Fact]

@@ -140,6 +140,38 @@ namespace SYTAREX.Evdenia.Tests
         }
 
         [Fact]
+        public void Personas_AreSavedByTheServiceAndReadThroughTheirQueries()
+        {
+            var pastor = new Persona { Nombre = Unique("Pastor"), Apellidos = "P", Perfil = "Pastor", FechaNacimiento = new DateTime(1970, 1, 1), FechaRegistro = DateTime.Now, IglesiaId = db.IglesiaId };
+            var tipo = new Seguimiento { Nombre = Unique("Llamada"), Descripcion = "Llamada", Encargado = pastor, IglesiaId = db.IglesiaId };
+            var municipio = new Municipio { Nombre = Unique("Municipio"), Departamento = new Departamento { Nombre = Unique("Dpto"), Paise = new Paise { Nombre = Unique("Pais") } } };
+            using (var context = new EvdeNiaDlloEntities())
+            {
+                context.Seguimientos.Add(tipo);
+                context.Municipios.Add(municipio);
+                context.SaveChanges();
+            }
+            var persona = Nueva("Nuevo");
+            persona.EnSeguimientoStr = "on";
+            persona.MunicipioId = municipio.MunicipioId;
+            persona.Barrio = Unique("Barrio");
+            new SYTAREX.Evdenia.Modelo.Services.PersonasService().Create(persona,
+                new List<SeguimientosPersona> { new SeguimientosPersona { SeguimientoId = tipo.SeguimientoId, EncargadoId = pastor.PersonaId, Estado = "Pendiente" } },
+                new List<LideresMinisterios>());
+
+            // Read back through PersonaRepository: with its municipality, and only in its own church.
+            var repository = new SYTAREX.Evdenia.Modelo.DAL.Miembros.PersonaRepository(new EvdeNiaDlloEntities());
+            Assert.Equal(municipio.Nombre, repository.GetByKey(persona.PersonaId).Municipio.Nombre);
+            Assert.True(persona.EnSeguimiento);
+            var c = db.Controller(new PersonasController());
+            Assert.Contains("{\"seguimiento\":\"" + tipo.Nombre + "\",\"count\":1}", Json(c.GetPersonasSeguimientoReport()));
+            Assert.Equal("[\"" + persona.Barrio + "\"]", Json(c.GetBarrios(persona.Barrio.Substring(7))));
+            HttpContext.Current.Session["IglesiaId"] = -1;
+            Assert.Null(repository.GetByKey(persona.PersonaId));
+            Assert.Equal("[]", Json(db.Controller(new PersonasController()).GetBarrios(persona.Barrio.Substring(7))));
+        }
+
+        [Fact]
         public void Personas_RulesAreRefusedWithTheirMessages()
         {
             var c = db.Controller(new PersonasController());

@@ -63,6 +63,16 @@
         load(table);
     }
     window.grid = { reload: load };
+    // Adds to a select one option per row of a JSON list (or of a grid's Data): value is the row's
+    // field, text(row) the label; the option whose value is selected is chosen.
+    window.fillSelect = function (select, url, value, text, selected) {
+        return fetch(url, { credentials: 'same-origin' }).then(function (r) { return r.json(); }).then(function (rows) {
+            (rows.Data || rows).forEach(function (row) {
+                var v = row[value] == null ? '' : String(row[value]);
+                select.add(new Option(text(row), v, false, selected != null && v === String(selected)));
+            });
+        });
+    };
     document.addEventListener('DOMContentLoaded', function () {
         Array.prototype.forEach.call(document.querySelectorAll('table.grid'), init);
     });

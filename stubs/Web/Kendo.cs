@@ -127,10 +127,11 @@ namespace Kendo.Mvc.Extensions
             return result;
         }
 
-        /// <summary>Orders by the first public property that is a key or a simple value.</summary>
+        /// <summary>Orders a database query by the first public property that is a key or a simple
+        /// value; a query over objects in memory keeps its own order.</summary>
         private static IQueryable<T> OrderByKey<T>(IQueryable<T> queryable)
         {
-            if (!(queryable.Provider.GetType().FullName ?? "").Contains("Entity"))
+            if (queryable is EnumerableQuery)
                 return queryable;
             var property = typeof(T).GetProperties().FirstOrDefault(p => p.GetCustomAttributes(typeof(System.ComponentModel.DataAnnotations.KeyAttribute), true).Any())
                 ?? typeof(T).GetProperties().FirstOrDefault(p => p.PropertyType.IsPrimitive || p.PropertyType == typeof(string));

@@ -1,6 +1,8 @@
 using Npgsql;
 using SYTAREX.Evdenia.Modelo.Entities;
+using SYTAREX.Evdenia.Web.Util;
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Linq;
@@ -55,6 +57,18 @@ namespace SYTAREX.Evdenia.Tests
             context.User = new GenericPrincipal(new GenericIdentity(User, "Forms"), new string[0]);
             HttpContext.Current = context;
             return context;
+        }
+
+        /// <summary>A name no other test's row has.</summary>
+        public static string Unique(string name)
+        {
+            return name + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        /// <summary>The last message the controller showed.</summary>
+        public static string Mensaje(Controller controller)
+        {
+            return ((List<Alert>)controller.TempData[EvdeniaController.MensajesKey]).Last().Message;
         }
 
         /// <summary>

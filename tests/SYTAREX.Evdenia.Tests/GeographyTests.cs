@@ -8,6 +8,7 @@ using System.Linq;
 using System.Web.Mvc;
 using System.Web.Script.Serialization;
 using Xunit;
+using static SYTAREX.Evdenia.Tests.DatabaseFixture;
 
 namespace SYTAREX.Evdenia.Tests
 {
@@ -23,11 +24,6 @@ namespace SYTAREX.Evdenia.Tests
         {
             this.db = db;
             db.SignIn();
-        }
-
-        private static string Unique(string name)
-        {
-            return name + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
         }
 
         /// <summary>Binds and validates the posted form fields as MVC does before the POST action runs.</summary>

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Mvc;
 using Xunit;
+using static SYTAREX.Evdenia.Tests.DatabaseFixture;
 
 namespace SYTAREX.Evdenia.Tests
 {
@@ -51,11 +52,6 @@ namespace SYTAREX.Evdenia.Tests
                     Estudiantes = estudiantes.Select(e => e.EstudianteId).ToArray(), Grupos = grupos.Select(g => g.GrupoId).ToArray()
                 };
             }
-        }
-
-        private static string Mensaje(Controller controller)
-        {
-            return ((List<Alert>)controller.TempData[EvdeniaController.MensajesKey]).Last().Message;
         }
 
         private async Task<MatriculasController> Matricular(Datos d, int estudiante, string estado = "Activa", int? periodoId = null)

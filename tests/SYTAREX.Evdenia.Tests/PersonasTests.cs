@@ -10,6 +10,7 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using Xunit;
+using static SYTAREX.Evdenia.Tests.DatabaseFixture;
 
 namespace SYTAREX.Evdenia.Tests
 {
@@ -27,11 +28,6 @@ namespace SYTAREX.Evdenia.Tests
             db.SignIn();
         }
 
-        private static string Unique(string name)
-        {
-            return name + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
-        }
-
         /// <summary>A member as the Create form posts it.</summary>
         private static Persona Nueva(string perfil, string masculino = "on")
         {
@@ -40,11 +36,6 @@ namespace SYTAREX.Evdenia.Tests
                 Nombre = Unique(perfil), Apellidos = "Prueba", Perfil = perfil, Identificacion = Guid.NewGuid().ToString("N").Substring(0, 12),
                 FechaNacimiento = DateTime.Today.AddYears(-30), FechaIngreso = DateTime.Today, MasculinoStr = masculino
             };
-        }
-
-        private static string Mensaje(Controller controller)
-        {
-            return ((List<Alert>)controller.TempData[EvdeniaController.MensajesKey]).Last().Message;
         }
 
         private static string Json(ActionResult result)

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
 using Xunit;
+using static SYTAREX.Evdenia.Tests.DatabaseFixture;
 
 namespace SYTAREX.Evdenia.Tests
 {
@@ -37,11 +38,6 @@ namespace SYTAREX.Evdenia.Tests
             }
         }
 
-        private static string Unique(string name)
-        {
-            return name + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
-        }
-
         private Persona Miembro(string perfil)
         {
             return new Persona
@@ -49,11 +45,6 @@ namespace SYTAREX.Evdenia.Tests
                 Nombre = Unique(perfil), Apellidos = "Prueba", Perfil = perfil, Identificacion = Guid.NewGuid().ToString("N").Substring(0, 12), Barrio = "Centro",
                 FechaNacimiento = new DateTime(1985, 3, 14), FechaIngreso = DateTime.Today, FechaRegistro = DateTime.Now, IglesiaId = db.IglesiaId
             };
-        }
-
-        private static string Mensaje(Controller controller)
-        {
-            return ((List<Alert>)controller.TempData[EvdeniaController.MensajesKey]).Last().Message;
         }
 
         private SeguimientosPersona Seguimiento(Persona persona, Seguimiento tipo, Persona encargado)

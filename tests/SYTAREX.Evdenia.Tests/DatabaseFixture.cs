@@ -20,8 +20,6 @@ namespace SYTAREX.Evdenia.Tests
     /// </summary>
     public class DatabaseFixture
     {
-        public const string User = "admin";
-
         public DatabaseFixture()
         {
             var root = AppDomain.CurrentDomain.BaseDirectory;
@@ -35,18 +33,25 @@ namespace SYTAREX.Evdenia.Tests
                     using (var command = new NpgsqlCommand(sql, connection))
                         command.ExecuteNonQuery();
             }
-            using (var db = new EvdeNiaDlloEntities())
-                IglesiaId = db.UsuariosIglesias.First(u => u.UsuarioId == User).IglesiaId;
         }
 
-        /// <summary>The seeded church of the signed-in user.</summary>
+        /// <summary>The church of the signed-in user.</summary>
         public int IglesiaId { get; private set; }
 
         /// <summary>
-        /// A request of the signed-in user, with its session, as HttpContext.Current.
+        /// A request of a new user, with its session, as HttpContext.Current. The user has a new church
+        /// on plan FREE, so the members that one test adds do not count against the 50 of another.
         /// </summary>
         public HttpContext SignIn()
         {
+            var usuario = Unique("usuario");
+            using (var db = new EvdeNiaDlloEntities())
+            {
+                var iglesia = db.Iglesias.Add(new Iglesia { Nombre = usuario, MunicipioId = "1", Plan = "FREE", FechaRegistro = DateTime.Now });
+                db.UsuariosIglesias.Add(new UsuariosIglesias { UsuarioId = usuario, Iglesia = iglesia });
+                db.SaveChanges();
+                IglesiaId = iglesia.IglesiaId;
+            }
             // With a current request, Mono reads the configuration as a web application's: the
             // tests' folder stands as its root, with App.config copied there as web.config.
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
@@ -54,7 +59,7 @@ namespace SYTAREX.Evdenia.Tests
             var context = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(new StringWriter()));
             SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("test", new SessionStateItemCollection(),
                 new HttpStaticObjectsCollection(), 60, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
-            context.User = new GenericPrincipal(new GenericIdentity(User, "Forms"), new string[0]);
+            context.User = new GenericPrincipal(new GenericIdentity(usuario, "Forms"), new string[0]);
             HttpContext.Current = context;
             return context;
         }

@@ -158,6 +158,19 @@ namespace SYTAREX.Evdenia.Tests
             Assert.IsType<RedirectToRouteResult>(db.Controller(new OcupacionesController()).DeleteConfirmed(ajena.OcupacionId));
             using (var context = new EvdeNiaDlloEntities())
                 Assert.True(context.Ocupaciones.Any(o => o.OcupacionId == ajena.OcupacionId));
+
+            // The person holding it invited another, so the database refuses the delete: back to its Delete page with the message.
+            using (var context = new EvdeNiaDlloEntities())
+            {
+                var titular = new Persona { Nombre = Unique("Titular"), Apellidos = "T", Perfil = "Asistente", OcupacionId = id, FechaNacimiento = new DateTime(1990, 1, 1), FechaRegistro = DateTime.Now, IglesiaId = db.IglesiaId };
+                context.Personas.Add(new Persona { Nombre = Unique("Invitado"), Apellidos = "I", Perfil = "Asistente", Persona_PersonaInvitaId = titular, FechaNacimiento = new DateTime(1990, 1, 1), FechaRegistro = DateTime.Now, IglesiaId = db.IglesiaId });
+                context.SaveChanges();
+            }
+            controller = db.Controller(new OcupacionesController());
+            Assert.Equal("Delete", ((RedirectToRouteResult)controller.DeleteConfirmed(id)).RouteValues["action"]);
+            Assert.Contains("PersonaInvitaId", Mensaje(controller));
+            using (var context = new EvdeNiaDlloEntities())
+                Assert.True(context.Ocupaciones.Any(o => o.OcupacionId == id));
         }
 
         [Fact]

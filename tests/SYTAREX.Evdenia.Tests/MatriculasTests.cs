@@ -139,6 +139,14 @@ namespace SYTAREX.Evdenia.Tests
             Assert.Equal(new[] { d.Grupos[0], d.Grupos[1] }, await guardar(new[] { d.Grupos[0], d.Grupos[1] }));
             // The page starts with the saved groups: dropping one and choosing another replaces them.
             Assert.Equal(new[] { d.Grupos[1], d.Grupos[2] }, await guardar(new[] { -d.Grupos[0], d.Grupos[2] }));
+
+            // Deleting a saved group redirects to Index with no period, which leads on to the periods.
+            int borrar, tercero = d.Grupos[2];
+            using (var ctx = new EvdeNiaDlloEntities())
+                borrar = ctx.GruposMatriculas.First(g => g.GrupoId == tercero).MateriasMatriculaId;
+            var redireccion = (RedirectToRouteResult)await db.Controller(new GruposMatriculasController()).DeleteConfirmed(borrar);
+            Assert.Equal("Index", redireccion.RouteValues["action"]);
+            Assert.Equal("Periodos", ((RedirectToRouteResult)await db.Controller(new GruposMatriculasController()).Index((int?)redireccion.RouteValues["periodoId"])).RouteValues["controller"]);
         }
 
         [Fact]

@@ -68,11 +68,12 @@ namespace SYTAREX.Evdenia.Tests
         public void Personas_AreCreatedWithFollowUpsAndMinistries_EditedAndDeleted()
         {
             var ministerio = new Ministerio { Nombre = Unique("Ministerio"), IglesiaId = db.IglesiaId };
+            var otroMinisterio = new Ministerio { Nombre = Unique("Ministerio"), IglesiaId = db.IglesiaId };
             var pastor = new Persona { Nombre = Unique("Pastor"), Apellidos = "P", Perfil = "Pastor", FechaNacimiento = new DateTime(1970, 1, 1), FechaIngreso = DateTime.Today, FechaRegistro = DateTime.Now, IglesiaId = db.IglesiaId };
             var tipo = new Seguimiento { Nombre = Unique("Visita"), Descripcion = "Visita", Encargado = pastor, IglesiaId = db.IglesiaId };
             using (var context = new EvdeNiaDlloEntities())
             {
-                context.Ministerios.Add(ministerio);
+                context.Ministerios.AddRange(new[] { ministerio, otroMinisterio });
                 context.Seguimientos.Add(tipo);
                 context.SaveChanges();
             }
@@ -101,7 +102,7 @@ namespace SYTAREX.Evdenia.Tests
             Assert.Contains(lider.Nombre, lideres);
             Assert.DoesNotContain(nuevo.Nombre, lideres);
 
-            // Edit: the follow-up becomes Realizado, the ministry is removed; the flags are shown as stored.
+            // Edit: the follow-up becomes Realizado, the ministry is changed, then removed; the flags are shown as stored.
             var editar = (Persona)((ViewResult)db.Controller(new PersonasController()).Edit(nuevo.PersonaId)).Model;
             Assert.Equal("on", editar.EnSeguimientoStr);
             Assert.Null(editar.MasculinoStr);
@@ -109,6 +110,12 @@ namespace SYTAREX.Evdenia.Tests
             var seguimiento = c.Seguimientos.Single();
             c.EditarSeguimiento(new SeguimientosPersona { TempId = seguimiento.TempId, SeguimientoId = tipo.SeguimientoId, EncargadoId = lider.PersonaId, Estado = "Realizado", Observaciones = "Hecho" });
             Assert.IsType<RedirectToRouteResult>(c.Edit(Formulario(editar)));
+            editar = (Persona)((ViewResult)db.Controller(new PersonasController()).Edit(lider.PersonaId)).Model;
+            c = db.Controller(new PersonasController());
+            c.EditarMinisterio(new LideresMinisterios { TempId = c.Ministerios.Single().TempId, MinisterioId = otroMinisterio.MinisterioId, PersonaId = lider.PersonaId, LiderGeneral = true });
+            Assert.IsType<RedirectToRouteResult>(db.Controller(new PersonasController()).Edit(Formulario(editar)));
+            using (var context = new EvdeNiaDlloEntities())
+                Assert.Equal(otroMinisterio.MinisterioId, context.LideresMinisterios.Single(m => m.PersonaId == lider.PersonaId).MinisterioId);
             editar = (Persona)((ViewResult)db.Controller(new PersonasController()).Edit(lider.PersonaId)).Model;
             c = db.Controller(new PersonasController());
             c.EliminarMinisterio(c.Ministerios.Single().TempId);

@@ -107,6 +107,16 @@ namespace SYTAREX.Evdenia.Tests
         }
 
         [Fact]
+        public void Personas_Delete_RechazaAlCoordinadorYElProgramaQueda()
+        {
+            var programa = Crear("N1:M1");
+            var controller = db.Controller(new PersonasController());
+            Assert.Equal("Delete", ((System.Web.Mvc.RedirectToRouteResult)controller.DeleteConfirmed(programa.Coordinador.PersonaId)).RouteValues["action"]);
+            Assert.Contains("Coordinadores", DatabaseFixture.Mensaje(controller));
+            Assert.Equal("1N1:1M1", Tablero(programa.ProgramaId));
+        }
+
+        [Fact]
         public void Niveles_SeCreanListanOrdenanPaginanEditanYEliminan()
         {
             var programaId = Crear().ProgramaId;

@@ -181,8 +181,8 @@ namespace SYTAREX.Evdenia.Web.Controllers
             }
             catch (Exception ex)
             {
-                MostrarMensaje("Error mientras se eliminaba: " + ex.Message, TipoMensaje.Error);
-                return View("Delete", repository.GetAll().Single(x => x.OcupacionId == OcupacionId));
+                MostrarMensaje(ex);
+                return RedirectToAction("Delete", new { OcupacionId = OcupacionId });
             }
         }
     }

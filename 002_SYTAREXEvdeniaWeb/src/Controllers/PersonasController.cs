@@ -177,6 +177,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
         {
             var ministerioEditar = Ministerios.FirstOrDefault(p => p.TempId == ministerio.TempId);
             ministerioEditar.LiderGeneral = ministerio.LiderGeneral;
+            ministerioEditar.MinisterioId = ministerio.MinisterioId;
             ministerioEditar.Ministerio = ministeriosRepository.GetByKey(ministerio.MinisterioId);
             ministerioEditar.Persona = _PersonaService.GetByKey(ministerio.PersonaId);
             return RedirectToAction("AgregarMinisterio");

@@ -42,7 +42,7 @@ namespace SYTAREX.Evdenia.Web.Views
         }
 
         // GET: GruposMatriculas
-        public async Task<ActionResult> Index(int periodoId)
+        public async Task<ActionResult> Index(int? periodoId)
         {
             return RedirectToAction("Index","Periodos");
         }

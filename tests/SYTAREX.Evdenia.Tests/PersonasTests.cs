@@ -206,15 +206,13 @@ namespace SYTAREX.Evdenia.Tests
         [Fact]
         public void Personas_FreePlanRefusesThe51stMember()
         {
-            var iglesia = new Iglesia { Nombre = Unique("Iglesia"), MunicipioId = "1", Plan = "FREE", FechaRegistro = DateTime.Now };
+            // The signed-in user's church is new and on plan FREE.
             using (var context = new EvdeNiaDlloEntities())
             {
-                context.Iglesias.Add(iglesia);
                 for (int i = 0; i < 49; i++)
-                    context.Personas.Add(new Persona { Nombre = Unique("Miembro"), Apellidos = "M", Perfil = "Asistente", FechaNacimiento = new DateTime(1990, 1, 1), FechaRegistro = DateTime.Now, Iglesia = iglesia });
+                    context.Personas.Add(new Persona { Nombre = Unique("Miembro"), Apellidos = "M", Perfil = "Asistente", FechaNacimiento = new DateTime(1990, 1, 1), FechaRegistro = DateTime.Now, IglesiaId = db.IglesiaId });
                 context.SaveChanges();
             }
-            HttpContext.Current.Session["IglesiaId"] = iglesia.IglesiaId;
 
             var quincuagesimo = Nueva("Asistente");
             Assert.IsType<RedirectToRouteResult>(db.Controller(new PersonasController()).Create(quincuagesimo));
@@ -222,7 +220,7 @@ namespace SYTAREX.Evdenia.Tests
             var otro = Nueva("Asistente");
             Assert.IsType<ViewResult>(c.Create(otro));
             Assert.StartsWith("Error: Tu cuenta trial solo permite 50 miembros", Mensaje(c));
-            Assert.Equal(iglesia.IglesiaId, Guardada(quincuagesimo.Nombre).IglesiaId);
+            Assert.Equal(db.IglesiaId, Guardada(quincuagesimo.Nombre).IglesiaId);
             Assert.Null(Guardada(otro.Nombre));
         }
 

@@ -39,7 +39,7 @@ namespace SYTAREX.Evdenia.Tests
             var conceptos = serializer.Serialize(db.Controller(new MovimientosFinanzasController()).getConceptosFinanzas().Data);
             Assert.Contains("\"NombreConcepto\":\"Diezmo " + codigo + "\"", conceptos);
             var personas = serializer.Serialize(db.Controller(new MovimientosFinanzasController()).getPersonas().Data);
-            Assert.Contains("{\"NombreCompleto\":\"AnaPérez " + codigo + "\",\"Identificacion\":\"" + codigo + "\"}", personas);
+            Assert.Contains("{\"NombreCompleto\":\"Ana Pérez " + codigo + "\",\"Identificacion\":\"" + codigo + "\"}", personas);
         }
 
         [Fact]

@@ -87,6 +87,12 @@ namespace SYTAREX.Evdenia.Tests
             Assert.Equal("Este estudiante ya se encuentra matriculado en este programa.", Mensaje(await Matricular(d, 0)));
             using (var ctx = new EvdeNiaDlloEntities())
                 Assert.Equal(1, ctx.Matriculas.Count(m => m.ProgramaId == d.ProgramaId));
+
+            // The same student may still enrol in another programme.
+            var otro = Crear();
+            var controller = db.Controller(new MatriculasController());
+            await controller.Create(new Matricula { EstudianteId = d.Estudiantes[0], ProgramaId = otro.ProgramaId, PeriodoId = otro.PeriodoAbiertoId, Estado = "Activa", FechaInicio = DateTime.Now });
+            Assert.Equal("Matricula agregada satisfactoriamente", Mensaje(controller));
         }
 
         [Fact]
@@ -119,6 +125,19 @@ namespace SYTAREX.Evdenia.Tests
             var periodos = (IEnumerable<Periodo>)((ViewResult)db.Controller(new PeriodosController()).Index()).Model;
             Assert.Contains(periodos, p => p.PeriodoId == d.PeriodoAbiertoId);
             Assert.All(periodos, p => Assert.Equal(db.IglesiaId, p.Programa.IglesiaId));
+
+            // A period's end may be moved later, not into the past.
+            using (var ctx = new EvdeNiaDlloEntities())
+            {
+                var repositorio = new SYTAREX.Evdenia.Modelo.DAL.IBPS.PeriodoRepository(ctx);
+                var fin = ctx.Periodos.AsNoTracking().Single(p => p.PeriodoId == d.PeriodoAbiertoId).FechaFin;
+                Func<DateTime, Periodo> cambio = f => { var p = ctx.Periodos.AsNoTracking().Single(x => x.PeriodoId == d.PeriodoAbiertoId); p.FechaFin = f; return p; };
+                repositorio.Update(cambio(fin.AddDays(10)));
+                ctx.SaveChanges();
+                Assert.StartsWith("La fecha de fin del periodo ya no puede ser modificada", Assert.Throws<Exception>(() => repositorio.Update(cambio(DateTime.Now.AddDays(-1)))).Message);
+            }
+            using (var ctx = new EvdeNiaDlloEntities())
+                Assert.Equal(10, (ctx.Periodos.Find(d.PeriodoAbiertoId).FechaFin.Date - DateTime.Today).Days - 30);
         }
 
         [Fact]
@@ -147,6 +166,20 @@ namespace SYTAREX.Evdenia.Tests
             var redireccion = (RedirectToRouteResult)await db.Controller(new GruposMatriculasController()).DeleteConfirmed(borrar);
             Assert.Equal("Index", redireccion.RouteValues["action"]);
             Assert.Equal("Periodos", ((RedirectToRouteResult)await db.Controller(new GruposMatriculasController()).Index((int?)redireccion.RouteValues["periodoId"])).RouteValues["controller"]);
+
+            // A saved slot written with AM/PM runs from late morning past noon.
+            using (var ctx = new EvdeNiaDlloEntities())
+            {
+                var grupo = ctx.Grupos.Find(d.Grupos[1]);
+                grupo.HoraInicio = "11:00 AM";
+                grupo.HoraFin = "1:00 PM";
+                ctx.SaveChanges();
+            }
+            var horario = db.Controller(new GruposMatriculasController());
+            await horario.Horario(d.Estudiantes[0], d.PeriodoAbiertoId, d.ProgramaId);
+            var franja = horario.HorariosList.Single(h => h.Grupo.GrupoId == d.Grupos[1]);
+            Assert.Equal(new[] { 11, 13 }, new[] { franja.Grupo.StartDate.Hour, franja.Grupo.EndDate.Hour });
+            Assert.True(franja.End > franja.Start);
         }
 
         [Fact]

@@ -153,7 +153,10 @@ namespace SYTAREX.Evdenia.Tests
             persona.EnSeguimientoStr = "on";
             persona.MunicipioId = municipio.MunicipioId;
             persona.Barrio = Unique("Barrio");
-            new SYTAREX.Evdenia.Modelo.Services.PersonasService().Create(persona,
+            // Built as an injected caller builds it: its unit of work and repository share one context.
+            var contexto = new EvdeNiaDlloEntities();
+            new SYTAREX.Evdenia.Modelo.Services.PersonasService(new SYTAREX.Evdenia.Modelo.DAL.EntityFrameworkUnitOfWorkFactory(contexto),
+                new SYTAREX.Evdenia.Modelo.DAL.Miembros.PersonaRepository(contexto)).Create(persona,
                 new List<SeguimientosPersona> { new SeguimientosPersona { SeguimientoId = tipo.SeguimientoId, EncargadoId = pastor.PersonaId, Estado = "Pendiente" } },
                 new List<LideresMinisterios>());
 
@@ -201,6 +204,13 @@ namespace SYTAREX.Evdenia.Tests
                 Assert.Equal("Error: " + caso.Value, Mensaje(c));
                 Assert.Null(Guardada(caso.Key.Nombre));
             }
+
+            // The follow-ups saved with an edit are validated: the person can't be in charge of their own.
+            var editar = (Persona)((ViewResult)db.Controller(new PersonasController()).Edit(existente.PersonaId)).Model;
+            c = db.Controller(new PersonasController());
+            c.AgregarSeguimiento(new SeguimientosPersona { EncargadoId = existente.PersonaId, Estado = "Pendiente" });
+            Assert.IsType<ViewResult>(c.Edit(Formulario(editar)));
+            Assert.Equal("Error: La persona a la que se le va a hacer el seguimiento no puede ser el encargado.", Mensaje(c));
         }
 
         [Fact]

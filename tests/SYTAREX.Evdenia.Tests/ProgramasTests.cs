@@ -107,6 +107,25 @@ namespace SYTAREX.Evdenia.Tests
         }
 
         [Fact]
+        public async Task Edit_GuardaUnaMateriaMovidaDeNivel()
+        {
+            var programa = Crear("N1:M1,M2", "N2:M3");
+            db.Controller(new ProgramasController()).Index();
+            var columnas = new BoardRepository().GetColumns(programa.ProgramaId);
+            var movida = columnas[0].Tasks.Single(t => t.Name == "M2");
+            columnas[0].Tasks.Remove(movida);
+            movida.ColumnId = 2;
+            movida.Id = 2;
+            columnas[1].Tasks.Add(movida);
+
+            await db.Controller(new ProgramasController()).Edit(new Programa { ProgramaId = programa.ProgramaId, Nombre = programa.Nombre, CoordinadorId = programa.CoordinadorId });
+
+            Assert.Equal("1N1:1M1|2N2:1M3,2M2", Tablero(programa.ProgramaId));
+            using (var ctx = new EvdeNiaDlloEntities())
+                Assert.Equal("M2", ctx.Materias.Find(movida.MateriaId).Nombre);
+        }
+
+        [Fact]
         public void Personas_Delete_RechazaAlCoordinadorYElProgramaQueda()
         {
             var programa = Crear("N1:M1");

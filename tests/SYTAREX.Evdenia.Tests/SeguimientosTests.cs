@@ -89,6 +89,9 @@ namespace SYTAREX.Evdenia.Tests
                 Assert.False(context.SeguimientosPersonas.Any(s => s.SeguimientosPersonaId == deLuis.SeguimientosPersonaId));
             }
 
+            // Taking a person out of follow-up changes data, so it answers only a posted form.
+            var quitar = typeof(SeguimientosPersonasController).GetMethod("DeleteSeguimientoPersona");
+            Assert.True(quitar.IsDefined(typeof(HttpPostAttribute), false) && quitar.IsDefined(typeof(ValidateAntiForgeryTokenAttribute), false));
             db.Controller(new SeguimientosPersonasController()).DeleteSeguimientoPersona(ana.PersonaId).Wait();
             using (var context = new EvdeNiaDlloEntities())
             {
@@ -112,6 +115,11 @@ namespace SYTAREX.Evdenia.Tests
             Assert.Equal("Esta persona ya tiene asignado este seguimiento.", Mensaje(c));
             using (var context = new EvdeNiaDlloEntities())
                 Assert.Equal(1, context.SeguimientosPersonas.Count(s => s.PersonaId == ana.PersonaId));
+
+            // Another church's user does not get the follow-up by its id.
+            var id = Pendientes().Single(s => s.PersonaId == ana.PersonaId).SeguimientosPersonaId;
+            System.Web.HttpContext.Current.Session["IglesiaId"] = -1;
+            Assert.IsType<HttpNotFoundResult>(db.Controller(new SeguimientosPersonasController()).Details(id).Result);
         }
     }
 }

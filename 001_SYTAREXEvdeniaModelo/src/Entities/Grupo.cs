@@ -67,14 +67,14 @@ namespace SYTAREX.Evdenia.Modelo.Entities
         {
             get
             {
-                // The time is expected as "H:MM" with optional text after a space. For example,
-                // "7:30 PM" splits into "7" and "30 PM", giving hour 7 and minute 30. Only the
-                // text before the space is read for the minutes.
+                // The time is expected as "H:MM" with an optional AM/PM marker after a space. For
+                // example, "7:30 PM" splits into "7" and "30 PM", giving hour 19 and minute 30.
                 var d1 = HoraInicio.Split(':');
                 var d2 = d1[1].Split(' ');
                 // The hour must be in 0 to 23 and the minute in 0 to 59, or the DateTime
                 // constructor throws. A value with no colon throws at d1[1].
                 int horaI = Convert.ToInt32(d1[0]);
+                if (d2.Length > 1) horaI = horaI % 12 + (d2[1].ToUpper().StartsWith("P") ? 12 : 0);
                 int minutoI = Convert.ToInt32(d2[0]);
                 return new DateTime(2016, 5,
                      DiaIndex, horaI, minutoI,
@@ -83,7 +83,7 @@ namespace SYTAREX.Evdenia.Modelo.Entities
         }
         /// <summary>
         /// Follows the same rules and fixed date as StartDate, but reads HoraFin. Both share the
-        /// same day, so the end time is not checked against the start time.
+        /// same day.
         /// </summary>
         [NotMapped]
         public DateTime EndDate
@@ -93,6 +93,7 @@ namespace SYTAREX.Evdenia.Modelo.Entities
                 var d1 = HoraFin.Split(':');
                 var d2 = d1[1].Split(' ');
                 int horaF = Convert.ToInt32(d1[0]);
+                if (d2.Length > 1) horaF = horaF % 12 + (d2[1].ToUpper().StartsWith("P") ? 12 : 0);
                 int minutoF = Convert.ToInt32(d2[0]);
                 return new DateTime(2016, 5,
                DiaIndex, horaF, minutoF,

@@ -17,11 +17,7 @@ namespace SYTAREX.Evdenia.Modelo.Entities
         [Key]
         public int EncargadosMinisterioId { get; set; }
 
-        /// <summary>
-        /// Name reads "Líder" on both of the first two fields, so labels built from Name show the
-        /// same text twice.
-        /// </summary>
-        [Display(Description = "Ministerio", Name = "Líder")]
+        [Display(Description = "Ministerio", Name = "Ministerio")]
         public int MinisterioId { get; set; }
         [Display(Description = "Líder", Name = "Líder")]
         public int PersonaId { get; set; }

@@ -34,9 +34,9 @@ namespace SYTAREX.Evdenia.Modelo.Entities
         {
             get
             {
-                // Compares against the local clock, time included. A period ending today at
-                // midnight is already closed for the rest of that day.
-                return FechaFin >= System.DateTime.Now ? true : false;
+                // Compares against today's date, so a period ending today at midnight stays open
+                // for the rest of that day.
+                return FechaFin >= System.DateTime.Today ? true : false;
             }
         }
 

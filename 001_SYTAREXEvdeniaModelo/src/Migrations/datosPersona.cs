@@ -21,9 +21,6 @@ namespace SYTAREX.Evdenia.Modelo.Migrations
         
         public override void Down()
         {
-            // Restored as non-nullable, so this fails on a table with rows unless a default is
-            // supplied.
-            AddColumn("dbo.Personas", "PersonaInvitaId", c => c.Int(nullable: false));
             DropColumn("dbo.Personas", "FechaBautismo");
             DropColumn("dbo.Personas", "Bautizado");
             DropColumn("dbo.Personas", "Clasificacion");

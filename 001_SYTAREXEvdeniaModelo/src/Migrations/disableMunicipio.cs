@@ -10,7 +10,7 @@ namespace SYTAREX.Evdenia.Modelo.Migrations
             // reverse order.
             DropForeignKey("dbo.Personas", "MunicipioId", "dbo.Municipios");
             DropIndex("dbo.Personas", new[] { "MunicipioId" });
-            AlterColumn("dbo.Personas", "MunicipioId", c => c.Int(nullable: false));
+            AlterColumn("dbo.Personas", "MunicipioId", c => c.Int());
             CreateIndex("dbo.Personas", "MunicipioId");
             // Cascade delete is not set here, so deleting a Municipio that still has Personas is
             // rejected instead of removing them.

@@ -7,9 +7,9 @@ namespace SYTAREX.Evdenia.Modelo.Migrations
     {
         public override void Up()
         {
-            // Making the column NOT NULL fails if any existing row still holds NULL from the
-            // earlier nullable step, and no default value is set here.
-            AlterColumn("dbo.Personas", "Masculino", c => c.Boolean(nullable: false));
+            // The default value fills the rows that still hold NULL from the earlier nullable
+            // step before the column is made NOT NULL.
+            AlterColumn("dbo.Personas", "Masculino", c => c.Boolean(nullable: false, defaultValue: false));
         }
         
         public override void Down()

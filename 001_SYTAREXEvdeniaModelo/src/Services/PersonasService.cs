@@ -37,6 +37,12 @@ namespace SYTAREX.Evdenia.Modelo.Services
         {
             this._uowFactory = uowFactory;
             this._repository = repository;
+            // The other repositories share the given repository's context, so one save writes them all.
+            EvdeNiaDlloEntities db = ((PersonaRepository)repository).Context;
+            this._seguimientosPersonaRepository = new SeguimientosPersonaRepository(db);
+            this._seguimientosPersonasService = new SeguimientosPersonasService();
+            this._lideresMinisteriosRepository = new LideresMinisteriosRepository(db);
+            this.iglesiaRepository = new IglesiaRepository(db);
         }
 
         public IQueryable<Persona> GetAll()
@@ -166,6 +172,10 @@ namespace SYTAREX.Evdenia.Modelo.Services
             }
             if (seguimientos == null)
                 return;
+            // The follow-ups to be saved are validated as this person's, before any is changed.
+            foreach (var item in seguimientos)
+                item.PersonaId = entity.PersonaId;
+            ValidarSeguimientos(seguimientos);
             foreach (var item in seguimientos)
             {
                 item.Encargado = null;

@@ -42,7 +42,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
         public ViewResult Index(int? page, int? pageSize, string sortBy, bool? sortDesc, int? CelulaCelulaId, int? PersonaPersonaId)
 		{
 			if(page == null) page = 1;
-            if(pageSize == null) pageSize = 10;
+            if(pageSize == null || pageSize < 1) pageSize = 10;
 
 			IQueryable<AsistenciasCelula> entities = repository.GetAll().OrderBy(x => x.AsistenciasCelulaId);
 			if(CelulaCelulaId != null) 

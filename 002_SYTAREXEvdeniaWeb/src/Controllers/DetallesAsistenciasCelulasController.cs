@@ -16,9 +16,10 @@ namespace SYTAREX.Evdenia.Web.Controllers
         private IRepository<DetallesAsistenciasCelula> repository;
         private IRepository<AsistenciasCelula> AsistenciasCelulaRepository;
         private IRepository<Persona> PersonaRepository;
+        private EvdeNiaDlloEntities ctx;
         public DetallesAsistenciasCelulasController()
         {
-            var ctx = new EvdeNiaDlloEntities();
+            ctx = new EvdeNiaDlloEntities();
             uowFactory = new EntityFrameworkUnitOfWorkFactory(ctx);
             repository = new EntityFrameworkRepository<DetallesAsistenciasCelula>(ctx);
             AsistenciasCelulaRepository = new EntityFrameworkRepository<AsistenciasCelula>(ctx);
@@ -39,7 +40,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
         {
             if (!page.HasValue)
                 page = 1;
-            if (!pageSize.HasValue)
+            if (!pageSize.HasValue || pageSize < 1)
                 pageSize = 10;
             var query = repository.GetAll();
             query = query.OrderBy(x => x.DetallesAsistenciasCelulaId);
@@ -277,6 +278,15 @@ namespace SYTAREX.Evdenia.Web.Controllers
                 MostrarMensaje("Registro guardado satisfactoriamente.", Evdenia.Web.Util.TipoMensaje.Success, true);
                 return RedirectToAction("Index");
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && ctx != null)
+            {
+                ctx.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
          static IOrderedQueryable<TSource> OrderBy<TSource, TKey>

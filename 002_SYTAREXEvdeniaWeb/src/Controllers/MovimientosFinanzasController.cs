@@ -28,9 +28,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
         {
             using (var context = new EvdeNiaDlloEntities())
             {
-                // Nombre and Apellidos are joined with no separator, so the full name has no space
-                // between them.
-                var result = context.Personas.Select(p => new { NombreCompleto = p.Nombre + p.Apellidos, Identificacion = p.Identificacion});
+                var result = context.Personas.Select(p => new { NombreCompleto = p.Nombre + " " + p.Apellidos, Identificacion = p.Identificacion});
 
                 return Json(result.ToList(), JsonRequestBehavior.AllowGet);
             }

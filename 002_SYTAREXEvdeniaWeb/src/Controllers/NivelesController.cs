@@ -44,7 +44,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
         {
             if (!page.HasValue)
             { page = 1; }
-            if (!pageSize.HasValue)
+            if (!pageSize.HasValue || pageSize < 1)
             { pageSize = 10; }
 
             var result = repository.GetAll();

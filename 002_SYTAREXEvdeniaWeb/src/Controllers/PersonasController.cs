@@ -109,11 +109,22 @@ namespace SYTAREX.Evdenia.Web.Controllers
             }
         }
 
+        private EvdeNiaDlloEntities db;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && db != null)
+            {
+                db.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         public PersonasController()
         {
             _PersonaService = new PersonasService();
             _departamentoService = new DepartamentoService();
-            var db = new EvdeNiaDlloEntities();
+            db = new EvdeNiaDlloEntities();
             seguimientoRepository = new SeguimientoRepository(db);
             ministeriosRepository = new Modelo.DAL.Ministerios.MinisteriosRepository(db);
             seguimientosPersonaRepository = new SeguimientosPersonaRepository(db);
@@ -176,6 +187,10 @@ namespace SYTAREX.Evdenia.Web.Controllers
         public ActionResult EditarMinisterio(LideresMinisterios ministerio)
         {
             var ministerioEditar = Ministerios.FirstOrDefault(p => p.TempId == ministerio.TempId);
+            if (ministerioEditar == null)
+            {
+                return InicioOnNotFound();
+            }
             ministerioEditar.LiderGeneral = ministerio.LiderGeneral;
             ministerioEditar.MinisterioId = ministerio.MinisterioId;
             ministerioEditar.Ministerio = ministeriosRepository.GetByKey(ministerio.MinisterioId);
@@ -187,6 +202,10 @@ namespace SYTAREX.Evdenia.Web.Controllers
         public ActionResult EditarSeguimiento(SeguimientosPersona seguimiento)
         {
             var seguimientoEditar = Seguimientos.FirstOrDefault(p => p.TempId == seguimiento.TempId);
+            if (seguimientoEditar == null)
+            {
+                return InicioOnNotFound();
+            }
             seguimientoEditar.SeguimientoId = seguimiento.SeguimientoId;
             seguimientoEditar.Observaciones = seguimiento.Observaciones;
             seguimientoEditar.EncargadoId = seguimiento.EncargadoId;
@@ -426,7 +445,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
         /// <returns>Nombre de los barrios encontrados.</returns>
         public ActionResult GetBarrios(string text)
         {
-            return Json(_PersonaService.GetAll().Where(b => b.Barrio.Contains(text)).Take(100).Select(p => p.Barrio).Distinct().ToList(), JsonRequestBehavior.AllowGet);
+            return Json(_PersonaService.GetAll().Where(b => b.Barrio.Contains(text)).Select(p => p.Barrio).Distinct().Take(100).ToList(), JsonRequestBehavior.AllowGet);
         }
 
         public ActionResult GetPersonasSeguimientoReport()
@@ -456,7 +475,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
             bool parseResult = (Enum.TryParse(Perfil, out parsed));
             if (!parseResult)
             {
-                MostrarMensaje("Tipo de perfil no válido", TipoMensaje.Success);
+                MostrarMensaje("Tipo de perfil no válido", TipoMensaje.Error);
                 return RedirectToAction("Index");
             }
 

@@ -49,7 +49,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
         {
             // initialize the parameters
             if (!page.HasValue) page = 1;
-            if (!pageSize.HasValue) pageSize = 10;
+            if (!pageSize.HasValue || pageSize < 1) pageSize = 10;
             
             // query
             var allEntities = repository.GetAll();

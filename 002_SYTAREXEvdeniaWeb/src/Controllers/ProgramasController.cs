@@ -128,11 +128,14 @@ namespace SYTAREX.Evdenia.Web.Controllers
             }
         }
 
-        public ViewResult Details(int ProgramaId)
+        public ActionResult Details(int ProgramaId)
         {
-            // Single throws when no programme has this id, while Edit answers a missing id with
-            // InicioOnNotFound.
-            Programa programa = repository.GetAll().Single(x => x.ProgramaId == ProgramaId);
+            // A missing id goes to InicioOnNotFound, as in Edit.
+            Programa programa = repository.GetAll().SingleOrDefault(x => x.ProgramaId == ProgramaId);
+            if (programa == null)
+            {
+                return InicioOnNotFound();
+            }
             return View(programa);
         }
 
@@ -196,6 +199,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
                                     materia.Nombre = task.Name;
                                     materia.Descripcion = task.Description;
                                     materia.Orden = task.Id;
+                                    materia.NivelId = column.NivelId;
                                     materiaRepository.Update(materia);
                                 }
                             }
@@ -214,7 +218,9 @@ namespace SYTAREX.Evdenia.Web.Controllers
                     // that is still on the board are removed as well.
                     foreach (var oldNivel in nivelRepository.GetAll().Where(n => n.ProgramaId == entity.ProgramaId))
                     {
-                        var materias = materiaRepository.GetAll().Where(n => n.NivelId == oldNivel.NivelId).ToList();
+                        // Filtered again in memory: a stored subject moved to another level on the
+                        // board already carries its new level, so it is not removed from the old one.
+                        var materias = materiaRepository.GetAll().Where(n => n.NivelId == oldNivel.NivelId).ToList().Where(n => n.NivelId == oldNivel.NivelId).ToList();
                         if (!columnIds.Any(n => n == oldNivel.NivelId))
                         {
                             foreach (var materia in materias)
@@ -256,7 +262,11 @@ namespace SYTAREX.Evdenia.Web.Controllers
 
         public ActionResult Delete(int ProgramaId)
         {
-            Programa programa = repository.GetAll().Single(x => x.ProgramaId == ProgramaId);
+            Programa programa = repository.GetAll().SingleOrDefault(x => x.ProgramaId == ProgramaId);
+            if (programa == null)
+            {
+                return InicioOnNotFound();
+            }
             return View(programa);
         }
 

@@ -39,7 +39,7 @@ namespace SYTAREX.Evdenia.Web.Controllers
             if(!page.HasValue)
                 page = 1;
 
-            if(!pageSize.HasValue)
+            if(!pageSize.HasValue || pageSize < 1)
                 pageSize = 10;
 
                 // The base query is ordered by id before any filter or paging, because LINQ to

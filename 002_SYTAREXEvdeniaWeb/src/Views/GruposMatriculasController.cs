@@ -58,6 +58,10 @@ namespace SYTAREX.Evdenia.Web.Views
         {
             ViewBag.inline = await nivelRepository.GetAll("Materias.Grupos").Where(p=>p.ProgramaId == programaId && p.Materias.Count>0).ToListAsync();
             Matricula matricula = matriculaRepository.GetAll().Where(m => m.ProgramaId == programaId && m.EstudianteId == estudianteId).FirstOrDefault();
+            if (matricula == null)
+            {
+                return InicioOnNotFound();
+            }
             // The schedule starts with the groups saved for this period, read untracked so they
             // carry no navigation cycles into the session.
             var guardados = repository.GetAll().AsNoTracking().Where(g => g.MatriculaId == matricula.MatriculaId && g.Grupo.PeriodoId == periodoId).Select(g => g.Grupo).ToList();
@@ -266,6 +270,10 @@ namespace SYTAREX.Evdenia.Web.Views
         public async Task<ActionResult> DeleteConfirmed(int id)
         {
             GruposMatricula gruposMatricula = await db.GruposMatriculas.FindAsync(id);
+            if (gruposMatricula == null)
+            {
+                return HttpNotFound();
+            }
             db.GruposMatriculas.Remove(gruposMatricula);
             await db.SaveChangesAsync();
             return RedirectToAction("Index");

@@ -117,6 +117,10 @@ namespace SYTAREX.Evdenia.Web.Views
                         MostrarMensaje(ex.Message, TipoMensaje.Error);
                     }
                 }
+                else
+                {
+                    MostrarMensaje(string.Join(" ", ModelState.Values.SelectMany(v => v.Errors).Select(e => e.ErrorMessage)), TipoMensaje.Error);
+                }
                 ViewBag.PeriodoId = new SelectList(periodoRepository.GetAll().ToList(), "PeriodoId", "Nombre", matricula.PeriodoId);
                 ViewBag.EstudianteId = new SelectList(db.Estudiantes, "EstudianteId", "EstudianteId", matricula.EstudianteId);
                 // Success and failure both redirect back to the form for the same programme.

@@ -175,6 +175,10 @@ namespace SYTAREX.Evdenia.Web.Views
         public async Task<ActionResult> DeleteConfirmed(int id)
         {
             Nota nota = await db.Notas.FindAsync(id);
+            if (nota == null)
+            {
+                return HttpNotFound();
+            }
             db.Notas.Remove(nota);
             await db.SaveChangesAsync();
             return RedirectToAction("Index");

@@ -24,12 +24,14 @@ namespace SYTAREX.Evdenia.Web.Views
         private IPersonasService personasService;
         private ISeguimientosPersonasService service;
         private ISeguimientoRepository seguimientoRepository;
+        private EvdeNiaDlloEntities db;
         
         public SeguimientosPersonasController()
         {
             personasService = new PersonasService();
             service = new SeguimientosPersonasService();
-            seguimientoRepository = new SeguimientoRepository(new EvdeNiaDlloEntities());
+            db = new EvdeNiaDlloEntities();
+            seguimientoRepository = new SeguimientoRepository(db);
         }
         //
         // GET: /SeguimientosPersonas/
@@ -200,6 +202,11 @@ namespace SYTAREX.Evdenia.Web.Views
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                db.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         /// <summary>
@@ -213,6 +220,8 @@ namespace SYTAREX.Evdenia.Web.Views
             return View(persona);
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public async Task<ActionResult> DeleteSeguimientoPersona(int personaId) 
         {
             try 

@@ -25,9 +25,9 @@ namespace SYTAREX.Evdenia.Modelo.DAL.IBPS
                 throw new Exception("Solo se pueden crear matriculas con estados Activa o Pendiente Pago.");
             }
 
-            // Refuses a second enrollment when GetAll already holds any enrollment for this
-            // student.
-            if(GetAll().Where(m => m.EstudianteId == entity.EstudianteId).ToList().Count > 0)
+            // Refuses a second enrollment when GetAll already holds an enrollment for this
+            // student in this program.
+            if(GetAll().Where(m => m.EstudianteId == entity.EstudianteId && m.ProgramaId == entity.ProgramaId).ToList().Count > 0)
             {
                 throw new Exception("Este estudiante ya se encuentra matriculado en este programa.");
             }

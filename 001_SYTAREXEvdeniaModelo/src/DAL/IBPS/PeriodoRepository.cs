@@ -63,7 +63,8 @@ namespace SYTAREX.Evdenia.Modelo.DAL.IBPS
             if (oldPeriodo.FechaInicio != entity.FechaInicio && entity.FechaInicio <= DateTime.Now)
                 throw new Exception($"La fecha de inicio del periodo ya no puede ser modificada, este periodo ya inició el {oldPeriodo.FechaInicio.ToShortDateString()}");
 
-            if (oldPeriodo.FechaFin != entity.FechaFin && entity.FechaFin >= DateTime.Now)
+            // A changed end date is refused when the new date is now or earlier.
+            if (oldPeriodo.FechaFin != entity.FechaFin && entity.FechaFin <= DateTime.Now)
                 throw new Exception($"La fecha de fin del periodo ya no puede ser modificada, este periodo finalizó el {oldPeriodo.FechaFin.ToShortDateString()}");
 
             // Moving a period to another program is refused once it has enrollments or groups.

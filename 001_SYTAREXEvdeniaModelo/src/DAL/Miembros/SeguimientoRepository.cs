@@ -43,7 +43,7 @@ namespace SYTAREX.Evdenia.Modelo.DAL.Miembros
             var seguimiento = await base.GetByKeyAsync(id);
 
             // A follow-up from another church comes back as null, as if it did not exist.
-            return (seguimiento.IglesiaId == SessionManager.IglesiaId) ? seguimiento : null;
+            return (seguimiento?.IglesiaId == SessionManager.IglesiaId) ? seguimiento : null;
         }
 
     }

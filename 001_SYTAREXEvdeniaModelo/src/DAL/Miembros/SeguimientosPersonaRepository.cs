@@ -30,10 +30,11 @@ namespace SYTAREX.Evdenia.Modelo.DAL.Miembros
         /// <returns>Objeto SeguimientosPersona</returns>
         public virtual SeguimientosPersona GetByKey(int _SeguimientosPersonaId)
         {
-            // SingleOrDefault returns null when the id is missing and throws if more than one row
-            // matches.
+            // SingleOrDefault returns null when the id is missing or the record belongs to another
+            // church, filtered as in GetAll.
             return objectSet
                 .Include(nameof(Persona))
+                .Where(s => s.Encargado.IglesiaId == SessionManager.IglesiaId)
                 .SingleOrDefault(e => e.SeguimientosPersonaId == _SeguimientosPersonaId);
         }
 

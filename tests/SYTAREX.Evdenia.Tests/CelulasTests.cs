@@ -81,6 +81,12 @@ namespace SYTAREX.Evdenia.Tests
             Assert.IsType<RedirectToRouteResult>(db.Controller(new DetallesAsistenciasCelulasController()).Create(new DetallesAsistenciasCelula { AsistenciasCelulaId = asistencia, PersonaId = persona, PrimeraVez = true }));
             var index = db.Controller(new DetallesAsistenciasCelulasController()).Index(null, null, null, null, asistencia, null);
             var id = ((List<DetallesAsistenciasCelula>)index.ViewBag.Entities).Single().DetallesAsistenciasCelulaId;
+            // Sorted before paging: the later detail, not a first visit, comes first.
+            db.Controller(new DetallesAsistenciasCelulasController()).Create(new DetallesAsistenciasCelula { AsistenciasCelulaId = asistencia, PersonaId = persona, PrimeraVez = false });
+            Assert.False(((List<DetallesAsistenciasCelula>)db.Controller(new DetallesAsistenciasCelulasController()).Index(null, 1, "PrimeraVez", null, asistencia, null).ViewBag.Entities).Single().PrimeraVez);
+            var rechazado = db.Controller(new DetallesAsistenciasCelulasController());
+            rechazado.ModelState.AddModelError("PersonaId", "El campo es requerido.");
+            Assert.NotNull(((ViewResult)rechazado.Edit(new DetallesAsistenciasCelula { DetallesAsistenciasCelulaId = id })).ViewBag.Persona);
 
             db.Controller(new DetallesAsistenciasCelulasController()).Edit(new DetallesAsistenciasCelula { DetallesAsistenciasCelulaId = id, AsistenciasCelulaId = asistencia, PersonaId = persona, PrimeraVez = false });
             using (var ctx = new EvdeNiaDlloEntities())

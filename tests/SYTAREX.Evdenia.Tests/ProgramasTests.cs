@@ -151,6 +151,10 @@ namespace SYTAREX.Evdenia.Tests
             Assert.Equal("A,C,D", Nombres(programaId));
             db.Controller(new NivelesController()).DeleteConfirmed(nivel.NivelId);
             Assert.Equal("A,C", Nombres(programaId));
+
+            var rechazado = db.Controller(new NivelesController());
+            rechazado.ModelState.AddModelError("Nombre", "El campo es requerido.");
+            Assert.NotNull(((System.Web.Mvc.ViewResult)rechazado.Create(new Nivel { ProgramaId = programaId })).ViewBag.Programa);
         }
 
         private static string Nombres(int programaId)

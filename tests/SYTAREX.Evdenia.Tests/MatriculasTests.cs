@@ -127,17 +127,18 @@ namespace SYTAREX.Evdenia.Tests
             Assert.All(periodos, p => Assert.Equal(db.IglesiaId, p.Programa.IglesiaId));
 
             // A period's end may be moved later, not into the past.
+            DateTime fin;
             using (var ctx = new EvdeNiaDlloEntities())
             {
                 var repositorio = new SYTAREX.Evdenia.Modelo.DAL.IBPS.PeriodoRepository(ctx);
-                var fin = ctx.Periodos.AsNoTracking().Single(p => p.PeriodoId == d.PeriodoAbiertoId).FechaFin;
+                fin = ctx.Periodos.AsNoTracking().Single(p => p.PeriodoId == d.PeriodoAbiertoId).FechaFin;
                 Func<DateTime, Periodo> cambio = f => { var p = ctx.Periodos.AsNoTracking().Single(x => x.PeriodoId == d.PeriodoAbiertoId); p.FechaFin = f; return p; };
                 repositorio.Update(cambio(fin.AddDays(10)));
                 ctx.SaveChanges();
                 Assert.StartsWith("La fecha de fin del periodo ya no puede ser modificada", Assert.Throws<Exception>(() => repositorio.Update(cambio(DateTime.Now.AddDays(-1)))).Message);
             }
             using (var ctx = new EvdeNiaDlloEntities())
-                Assert.Equal(10, (ctx.Periodos.Find(d.PeriodoAbiertoId).FechaFin.Date - DateTime.Today).Days - 30);
+                Assert.Equal(fin.AddDays(10), ctx.Periodos.Find(d.PeriodoAbiertoId).FechaFin);
         }
 
         [Fact]

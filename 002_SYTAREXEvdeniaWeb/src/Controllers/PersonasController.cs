@@ -31,6 +31,8 @@ namespace SYTAREX.Evdenia.Web.Controllers
 
         private readonly ISeguimientosPersonaRepository seguimientosPersonaRepository;
 
+        private EvdeNiaDlloEntities db;
+
         public List<SeguimientosPersona> Seguimientos
         {
             get
@@ -107,17 +109,6 @@ namespace SYTAREX.Evdenia.Web.Controllers
             {
                 Session["Ministerios"] = value;
             }
-        }
-
-        private EvdeNiaDlloEntities db;
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && db != null)
-            {
-                db.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         public PersonasController()
@@ -625,6 +616,15 @@ namespace SYTAREX.Evdenia.Web.Controllers
                 MostrarMensaje(ex);
                 return RedirectToAction("Delete", new { PersonaId = PersonaId });
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && db != null)
+            {
+                db.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }
